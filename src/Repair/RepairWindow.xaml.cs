@@ -382,13 +382,13 @@ namespace landeVel.CustomControls.Repair
                 byte[] crc = bytesheader.GetRange(0, 2).ToArray();
                 headerInfo.label_CRC.Text = HEXString.FromByteArray(crc, " ");
                 bytesheader.RemoveRange(0, 2);
-                // The quantity word limits how many pointer entries count toward the CRC. Entries
-                // after it are still shown, but marked as not included.
+                // Pointer entries after the quantity word's count are still shown, but marked as
+                // not included.
                 int numTriggerCMDS = bytesheader[0] * 256 + bytesheader[1];
                 headerInfo.label_Quantity.Text = HEXString.FromByteArray(bytesheader.GetRange(0, 2).ToArray(), " ");
                 headerInfo.label_Version.Text = HEXString.FromByteArray(new byte[] { bytesheader[2] });
                 headerInfo.label_PCStart.Text = HEXString.FromByteArray(new byte[] { bytesheader[3] });
-                bufferforCRC.AddRange(bytesheader.GetRange(0, 4));
+                bufferforCRC.AddRange(bytesheader);
                 bytesheader.RemoveRange(0, 4);
 
 
@@ -400,12 +400,7 @@ namespace landeVel.CustomControls.Repair
                     HeaderCmdControl cmdPanel = new HeaderCmdControl();
                     cmdPanel.label_Counter.Text = string.Format("{0}", i);
 
-                    // This check runs before the byte-count checks, so a short trailing entry may
-                    // still be taken from a range shorter than 4 bytes and throw, which makes the
-                    // load fail.
-                    if (i < numTriggerCMDS)
-                        bufferforCRC.AddRange(bytesheader.GetRange(0, 4));
-                    else
+                    if (i >= numTriggerCMDS)
                         cmdPanel.label_Counter.Text += " -> Not included in script!";
 
                     if (bytesheader.Count < 2)
@@ -438,9 +433,9 @@ namespace landeVel.CustomControls.Repair
                     }
                 }
 
-                // Unlike the XML path, the INI CRC covers only the count, version, start bytes and
-                // the counted pointer entries. Padding, the name and the command bytes are not
-                // included.
+                // As in the .script format (and the INI saver), the CRC covers the header block
+                // after its two CRC bytes, padding included, then the name line; not the commands.
+                bufferforCRC.AddRange(bytesname);
                 byte[] realcrc = Checksum.GetCRC16(bufferforCRC.ToArray());
                 if ((realcrc[0] != crc[0]) || (realcrc[1] != crc[1]))
                 {
