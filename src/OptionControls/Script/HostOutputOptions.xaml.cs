@@ -8,7 +8,6 @@ using System.Windows.Controls;
 using System.Windows.Documents;
 using landeVel.Data.iIDscriptV5.iIDv3.Enums;
 using microsensys.DevTools.Converter;
-using microsensys.DevTools.WPF.Converter.ToStringConverter;
 
 namespace landeVel.CustomControls.OptionControls.Script
 {
