@@ -148,9 +148,9 @@ namespace landeVel.CustomControls
                 else
                 {
                     // The v4 header is 7 bytes (marker, free byte, 2 length bytes, 3 command
-                    // bytes). Together with the checksum, only frames longer than 10 bytes carry a
+                    // bytes). Together with the checksum, only frames longer than 9 bytes carry a
                     // payload.
-                    if (CommandBytes.Length > 10)
+                    if (CommandBytes.Length > 9)
                     {
                         temp.AddRange(CommandBytes);
                         temp.RemoveRange(0, 7);
@@ -293,7 +293,8 @@ namespace landeVel.CustomControls
                             this.Background = Brushes.PaleGreen;
                             Description = "";
                             CommandBytes = _cmdBytes;
-                            FreeCommandOptions foptions = new FreeCommandOptions(CommandBytes);
+                            // The free editor shows the frame without its checksum and appends it again.
+                            FreeCommandOptions foptions = new FreeCommandOptions(m_commandBytes.GetRange(0, m_commandBytes.Count - 2).ToArray());
                             Console.WriteLine(HEXString.FromByteArray(foptions.GetOptionsBytes()));
                             foptions.OptionParameterChanged += new OptionParameter.OptionParameterChangedEventHandler(cmd_OptionParameterChanged);
                             grid_Options.Children.Add(foptions); return;
@@ -733,8 +734,8 @@ namespace landeVel.CustomControls
                     CommandBytes = temp.GetRange(0, temp.Count - 2).ToArray();
                 }
                 FreeCommandOptions foptions = new FreeCommandOptions(CommandBytes);
-                // From now on the frame holds exactly what the free editor produces. No checksum
-                // is added and no protocol framing is applied.
+                // From now on the frame holds exactly what the free editor produces: the shown
+                // bytes and their checksum, with no protocol framing applied.
                 CommandBytes = foptions.GetOptionsBytes();
                 foptions.OptionParameterChanged += new OptionParameter.OptionParameterChangedEventHandler(cmd_OptionParameterChanged);
                 grid_Options.Children.Add(foptions);                                     
