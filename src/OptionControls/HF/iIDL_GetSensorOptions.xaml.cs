@@ -46,6 +46,7 @@ namespace landeVel.CustomControls.OptionControls.HF
                         radioButton_GetInfoOnly.IsChecked = true;
                         break;
                     case 0xFC:
+                        radioButton_StartMeas.IsChecked = true;
                         comboBox_SensorType.SelectedIndex = comboBox_SensorType.Items.Count - 1;
                         break;
                     default:
@@ -53,6 +54,7 @@ namespace landeVel.CustomControls.OptionControls.HF
                         // throws instead of selecting a type.
                         if (_optionBytes[0] > 8)
                             throw new Exception("Ph. Gr. Still not implemented!");
+                        radioButton_StartMeas.IsChecked = true;
                         comboBox_SensorType.SelectedIndex = _optionBytes[0];
                         // The remaining bytes are the start parameters, so 03 0A 0B shows "0A 0B"
                         // with sensor type 3.

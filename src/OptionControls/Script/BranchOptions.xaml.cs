@@ -40,6 +40,7 @@ namespace landeVel.CustomControls.OptionControls.Script
 						// Any second byte that is not one of the two register codes is read as a
 						// step number, so a step number equal to a register code loads as that
 						// register.
+						radioButton_FixedValue.IsChecked = true;
 						byteUpDown_OpNumber.Value = _optionBytes[1];
 						break;
 				}

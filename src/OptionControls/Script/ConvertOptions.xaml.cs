@@ -16,8 +16,8 @@ namespace landeVel.CustomControls.OptionControls.Script
 
         /// <summary>
         /// Command IDs come in four blocks: HF types start at 0x80, TELID200 types at 0xC0, custom
-        /// types at 0xE0 and extra types at 0xF0. IDs 0x00 to 0x07 map one to one onto the first
-        /// combo box entries.
+        /// types at 0xE0 and extra types at 0xF0. IDs 0x00 to 0x07 map one to one onto the combo box
+        /// entries before the first HF item; the list holds none, so they are not written.
         /// </summary>
         private const byte cmdHfStartIndex = (byte)0x80;
         private const byte cmdCustomStartIndex = (byte)0xE0;
@@ -353,9 +353,9 @@ namespace landeVel.CustomControls.OptionControls.Script
                 int actualSelectedIndex = 0;
 
 
-                // Indexes 0 to 7 are sent as their own ID. The rest are mapped back to their block
-                // ID, the reverse of the constructor's mapping.
-                if (this.comboBox_Type.SelectedIndex <= 7)
+                // Entries before the first HF item are sent as their own ID. The rest are mapped back
+                // to their block ID, the reverse of the constructor's mapping.
+                if (this.comboBox_Type.SelectedIndex < this.firstHfIndex)
                 {
                     actualSelectedIndex = (byte)this.comboBox_Type.SelectedIndex;
                 }

@@ -58,6 +58,8 @@ namespace landeVel.CustomControls.OptionControls.Script
 						break;
 				}
 
+				this.byteUpDown_Count.Value = _optionBytes[1];
+
 				switch (_optionBytes[2])
 				{
 					case 0:

@@ -160,6 +160,7 @@ namespace landeVel.CustomControls.OptionControls.Script
                     // Push Data to Pointer
                     case 2:
                         checkBox_StackPointerEnd.IsChecked = false;
+                        comboBox_Source.SelectedIndex = 1;
                         // For type 2, byte 2 is the pointer instead of the source, and the payload
                         // again starts after the length byte at index 3.
                         byteUpDown_StackPointer.Value = (byte)_optionBytes[2];

@@ -126,9 +126,10 @@ namespace landeVel.CustomControls.OptionControls.Script
 						byteUpDown_ModifyValue.Value = _optionBytes[3];
 						break;
 
-					// With 2 bytes no register button is checked and the value keeps its XAML
+					// With 2 bytes the register is always W1 and the value keeps its XAML
 					// default of 1.
 					default:
+						radioButton_W1.IsChecked = true;
 						break;
 				}
 			}

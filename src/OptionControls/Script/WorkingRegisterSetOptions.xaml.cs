@@ -90,12 +90,14 @@ namespace landeVel.CustomControls.OptionControls.Script
         {
           case 2:
             {
+              this.radioButton_Value.IsChecked = true;
               this.byteUpDown_Value.Value = _optionBytes[1];
               this.radioButton_W1.IsChecked = true;
             }
             break;
           case 3:
             {
+              this.radioButton_Value.IsChecked = true;
               this.byteUpDown_Value.Value = _optionBytes[1];
               switch (_optionBytes[2])
               {

@@ -149,9 +149,9 @@ namespace landeVel.CustomControls.OptionControls.UHF
                     retVal.Add(0x00);// OPT_BYTE
                 }
 
-                // EPC bytes are appended whenever the text box is non-empty. This call also
-                // refreshes the byte-count label as a side effect.
-                if (textBox_SelectedEpc.Text.Length > 0)
+                // EPC bytes are appended when Select EPC is ticked and the text box is non-empty.
+                // This call also refreshes the byte-count label as a side effect.
+                if (IsSelected && textBox_SelectedEpc.Text.Length > 0)
                 {
                     var data = microsensys.DevTools.Converter.HEXString.ToByteArray(textBox_SelectedEpc.Text);
                     retVal.AddRange(data);
