@@ -1,7 +1,13 @@
 using System;
+using System.Linq;
 using System.Windows;
+using Microsoft.Win32;
+using landeVel.Checking;
 using landeVel.CustomControls;
 using landeVel.CustomControls.ButtonControls;
+using landeVel.XML;
+using HEXString = microsensys.DevTools.Converter.HEXString;
+using Serializer = microsensys.DevTools.Serializer.XML;
 
 namespace landeVel
 {
@@ -18,8 +24,80 @@ namespace landeVel
         public MainWindow(string _filename)
         {
             InitializeComponent();
-            m_filename = _filename;
             label_Counter.Text = commandPanel.CounterString;
+            if (_filename != null)
+                OpenFile(_filename);
+        }
+
+        /// <summary>
+        /// Replaces the command list with the commands of the .script file, in their order. A
+        /// command whose frame is refused is told and left out.
+        /// </summary>
+        private void OpenFile(string _filename)
+        {
+            ScriptSave ss;
+            if (!Serializer.LoadFromXML(_filename, out ss))
+            {
+                MessageBox.Show("Error loading " + _filename, "Open", MessageBoxButton.OK, MessageBoxImage.Error);
+                return;
+            }
+
+            commandPanel.SetInsertMode(false);
+            commandPanel.Clear();
+            foreach (CommandInfo cinf in ss.Commands.CommandList)
+            {
+                try
+                {
+                    CommandControl cmd = new CommandControl(HEXString.ToByteArray(cinf.BytesHEX), cinf.InputTextASCII);
+                    cmd.Label = cinf.Label;
+                    commandPanel.AddControl(cmd);
+                }
+                catch (Exception ex)
+                {
+                    MessageBox.Show(string.Format("Command {0} ({1}): {2}", cinf.Index, cinf.BytesHEX, ex.Message), "Open", MessageBoxButton.OK, MessageBoxImage.Error);
+                }
+            }
+            textBox_Name.Text = ss.Name;
+            m_filename = _filename;
+        }
+
+        /// <summary>
+        /// Checks the flow first: nothing is written when the check fails or the script is empty.
+        /// A null file name asks for one.
+        /// </summary>
+        private void SaveFile(string _filename)
+        {
+            CommandControl[] controls = commandPanel.GetControls();
+            try
+            {
+                if (!CheckerFunctions.CheckCommandList(controls))
+                {
+                    MessageBox.Show("The script is empty.", "Save", MessageBoxButton.OK, MessageBoxImage.Warning);
+                    return;
+                }
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message, "Checking failed", MessageBoxButton.OK, MessageBoxImage.Error);
+                return;
+            }
+
+            if (_filename == null)
+            {
+                SaveFileDialog dlg = new SaveFileDialog();
+                dlg.Filter = "Script files (*.script)|*.script";
+                if (dlg.ShowDialog(this) != true)
+                    return;
+                _filename = dlg.FileName;
+            }
+
+            ScriptSave ss = ScriptSave.Create(textBox_Name.Text, controls.Select(c => (c.CommandBytes, c.CMDType, c.Label, c.InputTextASCII)));
+            if (!Serializer.SaveToXML(_filename, ss))
+            {
+                MessageBox.Show("Error saving " + _filename, "Save", MessageBoxButton.OK, MessageBoxImage.Error);
+                return;
+            }
+            m_filename = _filename;
         }
 
         /// <summary>
@@ -52,6 +130,24 @@ namespace landeVel
             commandPanel.Clear();
             textBox_Name.Clear();
             m_filename = null;
+        }
+
+        private void button_Open_Click(object sender, RoutedEventArgs e)
+        {
+            OpenFileDialog dlg = new OpenFileDialog();
+            dlg.Filter = "Script files (*.script)|*.script";
+            if (dlg.ShowDialog(this) == true)
+                OpenFile(dlg.FileName);
+        }
+
+        private void button_Save_Click(object sender, RoutedEventArgs e)
+        {
+            SaveFile(m_filename);
+        }
+
+        private void button_SaveAs_Click(object sender, RoutedEventArgs e)
+        {
+            SaveFile(null);
         }
 
         private void checkBox_InsertMode_Unchecked(object sender, RoutedEventArgs e)
