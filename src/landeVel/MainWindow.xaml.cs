@@ -150,6 +150,26 @@ namespace landeVel
             SaveFile(null);
         }
 
+        /// <summary>
+        /// Tells the result of the flow check, then shows the commands with their jumps.
+        /// </summary>
+        private void button_Check_Click(object sender, RoutedEventArgs e)
+        {
+            CommandControl[] controls = commandPanel.GetControls();
+            try
+            {
+                if (CheckerFunctions.CheckCommandList(controls))
+                    MessageBox.Show("No errors found.", "Check", MessageBoxButton.OK, MessageBoxImage.Information);
+                else
+                    MessageBox.Show("The script is empty.", "Check", MessageBoxButton.OK, MessageBoxImage.Warning);
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message, "Checking failed", MessageBoxButton.OK, MessageBoxImage.Error);
+            }
+            new CheckWindow(CheckerFunctions.GetCheckList(controls)).Show();
+        }
+
         private void checkBox_InsertMode_Unchecked(object sender, RoutedEventArgs e)
         {
             commandPanel.SetInsertMode(false);
