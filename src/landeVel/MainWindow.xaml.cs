@@ -5,6 +5,7 @@ using Microsoft.Win32;
 using landeVel.Checking;
 using landeVel.CustomControls;
 using landeVel.CustomControls.ButtonControls;
+using landeVel.CustomControls.Repair;
 using landeVel.XML;
 using HEXString = microsensys.DevTools.Converter.HEXString;
 using Serializer = microsensys.DevTools.Serializer.XML;
@@ -168,6 +169,20 @@ namespace landeVel
                 MessageBox.Show(ex.Message, "Checking failed", MessageBoxButton.OK, MessageBoxImage.Error);
             }
             new CheckWindow(CheckerFunctions.GetCheckList(controls)).Show();
+        }
+
+        /// <summary>
+        /// Opens a damaged file in the repair window; after "Save and reload" a .script file is
+        /// opened here.
+        /// </summary>
+        private void button_Repair_Click(object sender, RoutedEventArgs e)
+        {
+            OpenFileDialog dlg = new OpenFileDialog();
+            dlg.Filter = "Script files (*.script;*.xml;*.ini)|*.script;*.xml;*.ini";
+            if (dlg.ShowDialog(this) != true)
+                return;
+            if (new RepairWindow(dlg.FileName).ShowDialog() == true && dlg.FileName.EndsWith(".script"))
+                OpenFile(dlg.FileName);
         }
 
         private void checkBox_InsertMode_Unchecked(object sender, RoutedEventArgs e)
