@@ -168,7 +168,15 @@ namespace landeVel
             {
                 MessageBox.Show(ex.Message, "Checking failed", MessageBoxButton.OK, MessageBoxImage.Error);
             }
-            new CheckWindow(CheckerFunctions.GetCheckList(controls)).Show();
+            try
+            {
+                new CheckWindow(CheckerFunctions.GetCheckList(controls)).Show();
+            }
+            catch (Exception ex)
+            {
+                // A jump command without a frame (its options not set yet) can't be drawn.
+                MessageBox.Show(ex.Message, "Check", MessageBoxButton.OK, MessageBoxImage.Error);
+            }
         }
 
         /// <summary>

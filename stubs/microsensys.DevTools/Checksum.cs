@@ -1,6 +1,6 @@
 // Stand-in for the reader maker's DevTools library: the CRC of the script frames and headers.
-// Variant: CRC-16/X-25 (ISO/IEC 13239, as in ISO 15693): polynomial 0x1021 reflected (0x8408),
-// initial value 0xFFFF, final XOR 0xFFFF; the low byte comes first.
+// Variant: CRC-16/MCRF4XX: polynomial 0x1021 reflected (0x8408), initial value 0xFFFF, no final
+// XOR; the low byte comes first (01 10 05 11 22 33 44 55 gives B8 18, as in ReplaceOptions).
 using System;
 
 namespace microsensys.DevTools
@@ -19,7 +19,6 @@ namespace microsensys.DevTools
                 for (int i = 0; i < 8; i++)
                     crc = (ushort)((crc & 1) != 0 ? (crc >> 1) ^ 0x8408 : crc >> 1);
             }
-            crc ^= 0xFFFF;
             byte[] crcBytes = { (byte)crc, (byte)(crc >> 8) };
             if (!append)
                 return crcBytes;

@@ -96,6 +96,8 @@ namespace landeVel.Tests
             var (stored, computed) = LoaderCrc(loaded);
             Assert.Equal(computed, stored);
             Assert.Equal(HEXString.FromByteArray(computed, " "), loaded.Header.HeaderInfo.CRC);
+            // The reader's CRC-16 (reflected 0x8408, start 0xFFFF, no final XOR) of these 638 bytes.
+            Assert.Equal("65 D4", loaded.Header.HeaderInfo.CRC);
         }
 
         [Fact]

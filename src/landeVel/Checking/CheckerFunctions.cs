@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Windows;
 using landeVel.CustomControls;
+using iIDsyntax.ScriptDecodeAndSyntaxChecker;
 using microsensysDevTools;
 
 namespace landeVel.Checking
@@ -117,9 +118,9 @@ namespace landeVel.Checking
                         continue;
                     case (uint)sydaRel_SCRIPT.scrCode.Branch:
                         int _pointer = GetBranchNext(_cmd.CommandBytes);
-                        // A branch target of 0xFF is treated as having no successor, the same way
-                        // a stop is.
-                        if (_pointer == 0xFF)
+                        // A branch on W1 or W2 has no fixed successor: its target is only known
+                        // at run time, so it is treated the same way a stop is.
+                        if (_pointer == (int)ScriptEnumVarsNames.W1Register || _pointer == (int)ScriptEnumVarsNames.W2Register)
                             continue;
                         _cmdChecklist[_cmdChecklist.Count - 1].NextPointers.Add(_pointer);
                         break;

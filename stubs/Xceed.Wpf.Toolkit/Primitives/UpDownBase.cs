@@ -2,6 +2,7 @@
 // Typed digits set Value as soon as they make a number within Minimum..Maximum; on Enter or when
 // the box loses focus the text is read again (empty gives null, a number out of range is held at
 // the nearer limit, anything else is undone). Up and Down step by Increment.
+using System;
 using System.Globalization;
 using System.Linq;
 using System.Numerics;
@@ -108,11 +109,11 @@ namespace Xceed.Wpf.Toolkit.Primitives
         {
             if (e.Key == Key.Up || e.Key == Key.Down)
             {
+                // A step past the limits is held at them by CoerceToLimits; one past the type's
+                // own range stops at the limit.
                 T start = Value ?? Minimum;
-                if (e.Key == Key.Up)
-                    Value = Maximum - start < Increment ? Maximum : start + Increment;
-                else
-                    Value = start - Minimum < Increment ? Minimum : start - Increment;
+                try { Value = checked(e.Key == Key.Up ? start + Increment : start - Increment); }
+                catch (OverflowException) { Value = e.Key == Key.Up ? Maximum : Minimum; }
                 e.Handled = true;
             }
             else if (e.Key == Key.Enter)
