@@ -595,9 +595,7 @@ namespace landeVel.CustomControls
                                      OptionBytes = i2cOptions.GetOptionsBytes();
                                      i2cOptions.OptionParameterChanged += new OptionParameter.OptionParameterChangedEventHandler(cmd_OptionParameterChanged);
                                      i2cOptions.InputFormatChanged += new OptionParameter.InputFormatChangedEventHandler(options_InputFormatChanged);
-                                     // Format changes are tracked through the event, but the
-                                     // initial format is not copied here, so InputTextASCII keeps
-                                     // its previous value until the user switches format.
+                                     InputTextASCII = i2cOptions.radio_ASCII.IsChecked == true;
                                      grid_Options.Children.Add(i2cOptions); break;
                     //SCRIPTGENERATOR
                     case 0x02D012FF: CMDName = "Wait";

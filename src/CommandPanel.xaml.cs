@@ -76,6 +76,10 @@ namespace landeVel.CustomControls
 
         void control_RemoveCommandEvent(CommandControl sender)
         {
+            // Ignored in insert mode, as the moves are: child indices then count the InsertButtons.
+            if (this.IsInsertModeEnabled)
+                return;
+
             this.RemoveControl(sender);
         }
 
@@ -168,6 +172,7 @@ namespace landeVel.CustomControls
             (rootPanel.Children[_index] as CommandControl).RemoveCommandEvent -= new CommandControl.RemoveCommandEventHandler(control_RemoveCommandEvent);
             (rootPanel.Children[_index] as CommandControl).MoveUpCommandEvent -= new CommandControl.MoveUpEventHandler(control_MoveUpCommandEvent);
             (rootPanel.Children[_index] as CommandControl).MoveDownCommandEvent -= new CommandControl.MoveDownEventHandler(control_MoveDownCommandEvent);
+            CommandControl removed = rootPanel.Children[_index] as CommandControl;
             
             rootPanel.Children.RemoveAt(_index);
             this.RemoveLabelControlAt(_index);
@@ -183,7 +188,11 @@ namespace landeVel.CustomControls
             for (int i = 0; i < rootPanel.Children.Count; i++)
                 if (rootPanel.Children[i] is CommandControl)
                     (rootPanel.Children[i] as CommandControl).DecrementPointers(_index);
-
+            // The removed command's own targets shift too, so that a move (this removal, then an
+            // insert that increments every command's targets) keeps them. Out of the list it has
+            // no index that the self guard of DecrementPointers could match.
+            removed.Index = -1;
+            removed.DecrementPointers(_index);
 
             if (CommandListChangedEvent != null)
                 CommandListChangedEvent(this, this.Count, this.CounterString);
@@ -234,17 +243,22 @@ namespace landeVel.CustomControls
         public void MoveSelectedTo(int _destIndex)
         {
             List<CommandControl> ctrlList = new List<CommandControl>();
+            List<CommandControl> others = new List<CommandControl>();
 
             foreach (CommandControl _ctrl in rootPanel.Children)
                 if (_ctrl.IsSelected)
                     ctrlList.Add(_ctrl);
+                else
+                    others.Add(_ctrl);
 
-            // Moving in reverse order to the same destination keeps the selected controls in their
-            // original relative order, e.g. selected A, B moved to 0 gives B then A inserted at 0,
-            // leaving A before B.
-            for (int i = ctrlList.Count - 1; i >= 0; i--)
+            // Each selected control in turn is put in front of the command that is to follow them
+            // (or at the end), which keeps their relative order: the first lands at _destIndex,
+            // e.g. A, B of A B C D E moved to 3 give C D E A B.
+            CommandControl next = _destIndex < others.Count ? others[_destIndex] : null;
+            foreach (CommandControl _ctrl in ctrlList)
             {
-                MoveControlTo(ctrlList[i], _destIndex);
+                RemoveControl(_ctrl);
+                InsertControl(next == null ? rootPanel.Children.Count : rootPanel.Children.IndexOf(next), _ctrl);
             }
         }
 

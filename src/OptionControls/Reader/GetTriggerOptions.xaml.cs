@@ -32,8 +32,7 @@ namespace landeVel.CustomControls.OptionControls.Reader
         /// <param name="_optionBytes"></param>
         public GetTriggerOptions(byte[] _optionBytes) : this()
         {
-            // A null array leaves the source empty, so GetOptionsBytes returns null until the user
-            // picks a value.
+            // A null array keeps the start source 2 from the XAML.
             if (_optionBytes != null)
             {
                 if (_optionBytes.Length < 2)

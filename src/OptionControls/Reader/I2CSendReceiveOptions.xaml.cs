@@ -34,7 +34,7 @@ namespace landeVel.CustomControls.OptionControls.Reader
 				wordList.AddRange(_optionBytes);
 				wordList.RemoveRange(0, 2);
 
-				// With only the two header bytes no format radio is checked.
+				// With only the two header bytes the format radio keeps its start state.
 				if (wordList.Count > 0)
 				{
 					if (_inputTextASCII)
@@ -112,7 +112,6 @@ namespace landeVel.CustomControls.OptionControls.Reader
 				{
 					wordBytes = HEXString.ToByteArray(textBox_Data.Text);
 				}
-				// If neither radio is checked, IsChecked.Value throws and the result is null.
 				if (radio_ASCII.IsChecked.Value)
 				{
 					wordBytes = ASCII.ToByteArray(textBox_Data.Text);

@@ -19,6 +19,8 @@ namespace landeVel.CustomControls.OptionControls.Reader
         public SetLedOptions()
         {
             InitializeComponent();
+            // GroupName reaches across the whole window, so each instance gets its own group.
+            radioButton_ON.GroupName = radioButton_Delay.GroupName = radioButton_OFF.GroupName = Guid.NewGuid().ToString();
         }
 
         /// <summary>
@@ -112,13 +114,11 @@ namespace landeVel.CustomControls.OptionControls.Reader
         public byte[] GetOptionsBytes()
         {
             // Byte 0 is left at zero for the caller to fill. Byte 1 is the light mask and byte 2
-            // is the mode. If no mode is checked, only two bytes come out, and the loading
-            // constructor rejects that.
+            // is the mode.
             List<byte> options = new List<byte>();
 
             // A null up/down value throws here, so the caller gets null instead of bytes. The
-            // division truncates and the cast keeps only the low byte, so 255 ms is sent as 25,
-            // and 2560 ms wraps to 0, which reads back as OFF.
+            // division truncates, so 255 ms is sent as 25.
             try
             {
                 // add placeholder for options lenght

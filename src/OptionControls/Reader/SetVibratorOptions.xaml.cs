@@ -17,6 +17,8 @@ namespace landeVel.CustomControls.OptionControls.Reader
         public SetVibratorOptions()
         {
             InitializeComponent();
+            // GroupName reaches across the whole window, so each instance gets its own group.
+            radioButton_ON.GroupName = radioButton_Delay.GroupName = radioButton_OFF.GroupName = Guid.NewGuid().ToString();
         }
 
         /// <summary>

@@ -11,6 +11,8 @@ namespace landeVel.CustomControls.OptionControls.Script
         {
 
 			InitializeComponent();
+			// GroupName reaches across the whole window, so each instance gets its own group.
+			radioButton_FixedValue.GroupName = radioButton_W1Register.GroupName = radioButton_W2Register.GroupName = Guid.NewGuid().ToString();
 		}
 
         /// <summary>
@@ -125,9 +127,7 @@ namespace landeVel.CustomControls.OptionControls.Script
 			if (byteUpDown_OpNumber.Value.Value >= _currentDeletedPointer &&
 				byteUpDown_OpNumber.Value.Value - 1 != _selfIndex) // if pointer already is pointing to self - don't draw pointer decrement - as 0 val is IR_Read - will change the action to IR
 			{
-				// Value never drops to Minimum: with Minimum 0, a Value of 1 stays 1, because 0 >
-				// 0 is false.
-				if (byteUpDown_OpNumber.Value - 1 > byteUpDown_OpNumber.Minimum) // guard against going down to or below the minimum
+				if (byteUpDown_OpNumber.Value - 1 >= byteUpDown_OpNumber.Minimum) // guard against going below the minimum
 				{
 					byteUpDown_OpNumber.Value -= 1;
 				}

@@ -31,6 +31,8 @@ namespace landeVel.CustomControls.OptionControls.Script
         public IfBranchOptions()
         {
             InitializeComponent();
+            // GroupName reaches across the whole window, so each instance gets its own group.
+            radioButton_Status.GroupName = radioButton_W1Register.GroupName = radioButton_W2Register.GroupName = radioButton_BitMask.GroupName = radioButton_Data.GroupName = Guid.NewGuid().ToString();
             radio_ASCII.Checked += new RoutedEventHandler(radio_Format_Checked);
             radio_HEX.Checked += new RoutedEventHandler(radio_Format_Checked);
         }
@@ -337,11 +339,11 @@ namespace landeVel.CustomControls.OptionControls.Script
         public void DecrementPointers(int _currentDeletedPointer, int _selfIndex)
         {
             // Decrement pointers, but only if not set to 1 above self
-            if (this.byteUpDown_PCTrue.Value >= _currentDeletedPointer && this.byteUpDown_PCTrue.Value - 1 != _selfIndex && this.byteUpDown_PCTrue.Value - 1 > this.byteUpDown_PCTrue.Minimum)
+            if (this.byteUpDown_PCTrue.Value >= _currentDeletedPointer && this.byteUpDown_PCTrue.Value - 1 != _selfIndex && this.byteUpDown_PCTrue.Value - 1 >= this.byteUpDown_PCTrue.Minimum)
                 this.byteUpDown_PCTrue.Value -= 1;
             // Targets at or after the deleted line move up by one, except when that would make
-            // them point at this line itself or reach the Minimum.
-            if (this.byteUpDown_PCFalse.Value >= _currentDeletedPointer && this.byteUpDown_PCFalse.Value - 1 != _selfIndex && this.byteUpDown_PCFalse.Value - 1 > this.byteUpDown_PCFalse.Minimum)
+            // them point at this line itself or go below the Minimum.
+            if (this.byteUpDown_PCFalse.Value >= _currentDeletedPointer && this.byteUpDown_PCFalse.Value - 1 != _selfIndex && this.byteUpDown_PCFalse.Value - 1 >= this.byteUpDown_PCFalse.Minimum)
                 this.byteUpDown_PCFalse.Value -= 1;
         }
 

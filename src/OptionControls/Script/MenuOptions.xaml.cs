@@ -229,18 +229,18 @@ namespace landeVel.CustomControls.OptionControls.Script
 
         /// <summary>
         /// After a script line is removed, targets at or after it move up by one. A target is left
-        /// unchanged if the move would make it point at _selfIndex, or if value - 1 would not be
-        /// above Minimum. With Minimum 0, a target of 1 stays at 1.
+        /// unchanged if the move would make it point at _selfIndex, or if value - 1 would be
+        /// below Minimum. With Minimum 0, a target of 1 becomes 0.
         /// </summary>
         public void DecrementPointers(int _currentDeletedPointer, int _selfIndex)
         {
-            if (byteUpDown_EntryBranch1.Value >= _currentDeletedPointer && byteUpDown_EntryBranch1.Value - 1 != _selfIndex && byteUpDown_EntryBranch1.Value - 1 > byteUpDown_EntryBranch1.Minimum)
+            if (byteUpDown_EntryBranch1.Value >= _currentDeletedPointer && byteUpDown_EntryBranch1.Value - 1 != _selfIndex && byteUpDown_EntryBranch1.Value - 1 >= byteUpDown_EntryBranch1.Minimum)
                 byteUpDown_EntryBranch1.Value--;
-            if (byteUpDown_EntryBranch2.Value >= _currentDeletedPointer && byteUpDown_EntryBranch2.Value - 1 != _selfIndex && byteUpDown_EntryBranch2.Value - 1 > byteUpDown_EntryBranch2.Minimum)
+            if (byteUpDown_EntryBranch2.Value >= _currentDeletedPointer && byteUpDown_EntryBranch2.Value - 1 != _selfIndex && byteUpDown_EntryBranch2.Value - 1 >= byteUpDown_EntryBranch2.Minimum)
                 byteUpDown_EntryBranch2.Value--;
-            if (byteUpDown_EntryBranch3.Value >= _currentDeletedPointer && byteUpDown_EntryBranch3.Value - 1 != _selfIndex && byteUpDown_EntryBranch3.Value - 1 > byteUpDown_EntryBranch3.Minimum)
+            if (byteUpDown_EntryBranch3.Value >= _currentDeletedPointer && byteUpDown_EntryBranch3.Value - 1 != _selfIndex && byteUpDown_EntryBranch3.Value - 1 >= byteUpDown_EntryBranch3.Minimum)
                 byteUpDown_EntryBranch3.Value--;
-            if (byteUpDown_EntryBranch4.Value >= _currentDeletedPointer && byteUpDown_EntryBranch4.Value - 1 != _selfIndex && byteUpDown_EntryBranch4.Value - 1 > byteUpDown_EntryBranch4.Minimum)
+            if (byteUpDown_EntryBranch4.Value >= _currentDeletedPointer && byteUpDown_EntryBranch4.Value - 1 != _selfIndex && byteUpDown_EntryBranch4.Value - 1 >= byteUpDown_EntryBranch4.Minimum)
                 byteUpDown_EntryBranch4.Value--;
         }
     }

@@ -19,8 +19,8 @@ namespace landeVel.CustomControls.OptionControls.Script
     {
       InitializeComponent();
 
-      // The data fields start disabled because no record type is selected yet; radioButton_Checked
-      // enables them only for the two data types.
+      // The data fields start disabled because the start type, Open, uses none of them;
+      // radioButton_Checked enables them only for the two data types.
       this.border_Data.IsEnabled = false;
 
       this.radioButton_Open.Checked += new RoutedEventHandler(radioButton_Checked);

@@ -143,7 +143,6 @@ namespace landeVel.CustomControls.OptionControls.UHF
             List<byte> opts = new List<byte>();
             try
             {
-                // With no radio button checked, only this 0x01 byte is returned.
                 opts.Add(0x01);
                 if (this.radioButton_Finden.IsChecked.Value)
                 {

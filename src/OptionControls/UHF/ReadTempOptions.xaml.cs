@@ -30,6 +30,8 @@ namespace landeVel.CustomControls.OptionControls.UHF
         public ReadTempOptions()
         {
             InitializeComponent();
+            // GroupName reaches across the whole window, so each instance gets its own group.
+            radioButton_EM.GroupName = radioButton_IDS.GroupName = radioButton_TEGO.GroupName = radioButton_TEGO_HT.GroupName = Guid.NewGuid().ToString();
 
             textBox_SelectedEpc.TextChanged += new TextChangedEventHandler(textBox_SelectedEpc_TextChanged);
         }
