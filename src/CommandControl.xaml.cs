@@ -326,9 +326,10 @@ namespace landeVel.CustomControls
         public void AddBytesIndex(Byte[] _dBytes)
         {
             // The start offset is read from byte 5 of the given data and converted to a character
-            // position. Exactly two characters of the raw text are highlighted.
+            // position: each byte of the raw text is two hex digits and a space. Exactly two
+            // characters of the raw text are highlighted.
             textBox_Raw.SelectionBrush = Brushes.Tomato;
-            textBox_Raw.SelectionStart = (_dBytes[5] * 2) + 1;
+            textBox_Raw.SelectionStart = _dBytes[5] * 3;
             textBox_Raw.SelectionLength = 2;
         }
 

@@ -242,6 +242,11 @@ namespace landeVel.CustomControls
 
         public void MoveSelectedTo(int _destIndex)
         {
+            // Blocked in insert mode, as DeleteSelected is: the loop below casts every child to
+            // CommandControl and would fail on an InsertButton.
+            if (this.IsInsertModeEnabled)
+                return;
+
             List<CommandControl> ctrlList = new List<CommandControl>();
             List<CommandControl> others = new List<CommandControl>();
 

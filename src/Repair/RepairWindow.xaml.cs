@@ -820,7 +820,8 @@ namespace landeVel.CustomControls.Repair
 
                         // The file name gets a further ".xml" appended, so an unknown extension
                         // never overwrites the loaded file.
-                        Serializer.SaveToXML(m_filename + ".xml", si);
+                        if (Serializer.SaveToXML(m_filename + ".xml", si))
+                            return true;
                         break;
                 }
 

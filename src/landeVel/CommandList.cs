@@ -73,11 +73,7 @@ namespace landeVel
         public const UInt32 UHF_GetSensorUhf = 0x0230_C0FF;
         public const UInt32 UHF_DirectCustomCommand = 0x0230_D0FF;
         public const UInt32 UHF_ExtendedDirectCommand = 0x0230_D2FF;
-        /// <summary>
-        /// The top byte here is 0x20, not the 0x02 used by the rest of the 0x0230 group, so a check
-        /// on the top byte or group word treats this code differently from its neighbours.
-        /// </summary>
-        public const UInt32 UHF_ISO18000_6C_Direct = 0x2030_D4FF;
+        public const UInt32 UHF_ISO18000_6C_Direct = 0x0230_D4FF;
         /// <summary>
         /// The 0x02D0 group holds script flow and data commands, such as jumps, the working
         /// register and buffers.

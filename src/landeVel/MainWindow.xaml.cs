@@ -211,9 +211,8 @@ namespace landeVel
         private void button_MoveSelected_Click(object sender, RoutedEventArgs e)
         {
             int index;
-            // Like DeleteSelected, moving is left out while insert buttons stand in the list; a
-            // negative index would remove the commands without inserting them again.
-            if (!commandPanel.IsInsertModeEnabled && Int32.TryParse(textBox_MoveIndex.Text, out index) && index >= 0)
+            // A negative index would remove the commands without inserting them again.
+            if (Int32.TryParse(textBox_MoveIndex.Text, out index) && index >= 0)
                 commandPanel.MoveSelectedTo(index);
         }
 

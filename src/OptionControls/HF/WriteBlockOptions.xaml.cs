@@ -44,8 +44,8 @@ namespace landeVel.CustomControls.OptionControls.HF
         }
 
         /// <summary>
-        /// Byte 0 is the block number and the remaining bytes are the data. A non-null array with
-        /// only one byte throws, so callers must pass at least one data byte or null.
+        /// Byte 0 is the block number and the remaining bytes are the data. A block number alone,
+        /// as GetOptionsBytes writes it for an empty data field, leaves the text box empty.
         /// </summary>
         public WriteBlockOptions(byte[] _optionBytes, bool _inputTextASCII = false)
             : this()
@@ -71,7 +71,6 @@ namespace landeVel.CustomControls.OptionControls.HF
                         textBox_DataToWrite.Text = HEXString.FromByteArray(_tempList.ToArray(), " ");
                     }
                 }
-                else { throw new Exception("No data to Add into TextBox"); }
             }
         }
         #endregion

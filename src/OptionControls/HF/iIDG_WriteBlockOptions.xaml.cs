@@ -62,8 +62,8 @@ namespace landeVel.CustomControls.OptionControls.HF
                     dataBytes.RemoveAt(0);
                     dataBytes.RemoveAt(0);
 
-                    // A header with no data bytes throws, unlike the read control, which accepts
-                    // just two bytes.
+                    // A header with no data bytes, as GetOptionsBytes writes it for an empty data
+                    // field, leaves the text box empty.
                     if (dataBytes.Count > 0)
                     {
                         // The format flag defaults to HEX, so callers must pass true to get ASCII
@@ -81,8 +81,6 @@ namespace landeVel.CustomControls.OptionControls.HF
                             textBox_DataToWrite.Text = HEXString.FromByteArray(dataBytes.ToArray(), " ");
                         }
                     }
-                    else
-                        throw new Exception("No data to Add into TextBox");
                 }
             }
         }

@@ -64,10 +64,10 @@ namespace landeVel.CustomControls.OptionControls.Reader
             radioButton_Stack_Small.Checked                         += radioButton_IntData_Size_Checked;
             byteUpDown_Stack_From.ValueChanged                      += byteUpDown_IntData_From_ValueChanged;
             byteUpDown_Stack_Length.ValueChanged                    += byteUpDown_IntData_Length_ValueChanged;
-            // Switching hardware reuses the text size handler so the preview is redrawn with the
-            // other line lengths and listeners are told.
-            RadioButton_Classic.Checked                             += radioButton_Text_Size_Checked;
-            RadioButton_PRO.Checked                                 += radioButton_Text_Size_Checked;
+            // Switching hardware redraws the preview of the selected type with the other line
+            // lengths and tells listeners, as a type change does.
+            RadioButton_Classic.Checked                             += (s, e) => comboBox_Type_SelectionChanged(comboBox_Type, null);
+            RadioButton_PRO.Checked                                 += (s, e) => comboBox_Type_SelectionChanged(comboBox_Type, null);
         }
 
         /// <summary>

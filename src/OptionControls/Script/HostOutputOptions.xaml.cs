@@ -83,8 +83,9 @@ namespace landeVel.CustomControls.OptionControls.Script
                         break;
                     case (byte)DestinationType._CAN_Command:
                         // CAN command mode needs the two CAN-ID bytes plus the Length and From
-                        // bytes that follow them, so at least 9 bytes.
-                        if (_optionBytes.Length < 9)
+                        // bytes that follow them, so at least 9 bytes; external data needs only
+                        // its length byte after the CAN-ID, so at least 8.
+                        if (_optionBytes.Length < (_optionBytes[1] == (byte)_Source.External_Data_Hex ? 8 : 9))
                             throw new Exception("Not enough bytes!");
                         break;
                     default:
@@ -390,7 +391,14 @@ namespace landeVel.CustomControls.OptionControls.Script
 
                 //CAN-ID
                 if (comboBox_Destination.SelectedIndex == 6) //CAN-CMD Mode
-                    opts.AddRange(HEXString.ToByteArray(this.textBox_CanId.Text));
+                {
+                    // The reader and the constructor take exactly two CAN-ID bytes; any other
+                    // count would shift the fields after it.
+                    byte[] canId = HEXString.ToByteArray(this.textBox_CanId.Text);
+                    if (canId.Length != 2)
+                        return null;
+                    opts.AddRange(canId);
+                }
 
                 //From & Length
                 if (radioButton_IntData.IsChecked.Value || radioButton_Stack.IsChecked.Value)// Internal Data

@@ -264,7 +264,7 @@ namespace landeVel.CustomControls.OptionControls.Script
                     if (radio_ASCII.IsChecked.Value)
                         compData = ASCII.ToByteArray(textBox_Data.Text);
 
-                    if (compData != null)
+                    if (compData != null && compData.Length > 0)
                     {
                         // The length is cast to a byte, so data longer than 255 bytes wraps the
                         // count; the constructor ignores the count and uses the array length
@@ -273,7 +273,7 @@ namespace landeVel.CustomControls.OptionControls.Script
                         optionBytes.AddRange(compData);
                     }
                     else
-                        optionBytes.Add((byte)0);
+                        return null; // No data to compare, which the constructor refuses
                 }
 
                 if (radioButton_BitMask.IsChecked.Value)

@@ -188,9 +188,9 @@ namespace landeVel.CustomControls.OptionControls.Script
 			if (this.textBox_Result == null)
 				return;
 
-			// An empty separator or interval 0 shows the example unchanged; interval 0 would
-			// otherwise divide by zero.
-			if (this.textBox_Separator.Text.Length > 0 && this.byteUpDown_Interval.Value.Value > 0)
+			// An empty separator or an interval of 0 or none shows the example unchanged; interval
+			// 0 would otherwise divide by zero.
+			if (this.textBox_Separator.Text.Length > 0 && this.byteUpDown_Interval.Value > 0)
 			{
 				string workingString = this.textBox_Example.Text;
 

@@ -57,7 +57,8 @@ namespace landeVel.CustomControls.OptionControls.UHF
                 }
                 catch
                 {
-                    //do nothing!
+                    // A malformed EPC gives no options, rather than options for any tag.
+                    return null;
                 }
             }
             return options.ToArray();
