@@ -361,19 +361,19 @@ namespace landeVel.CustomControls
                 switch (_cmdType)
                 {
                     //HF
-                    case 0x01200000: CMDName = "ISO 15693 UID"; 
+                    case CommandList.HF_ISO15693_UID: CMDName = "ISO 15693 UID"; 
                                      Description = "Reads the UID of an ISO 15693 Transponder";
                                      this.Background = Brushes.DarkSalmon;
                                      OptionBytes = new Byte[] {};
                                      grid_Options.Children.Add(options); break;
-                    case 0x01410000: CMDName = "ISO 15693 ReadBlock"; 
+                    case CommandList.HF_ISO15693_ReadBlock: CMDName = "ISO 15693 ReadBlock"; 
                                      Description = "Reads a Memory Block of an ISO 15693 Transponder";
                                      this.Background = Brushes.DarkSalmon;
                                      ReadBlockOptions readOptions = new ReadBlockOptions(_optionBytes);
                                      OptionBytes = readOptions.GetOptionsBytes();
                                      readOptions.OptionParameterChanged += new OptionParameter.OptionParameterChangedEventHandler(cmd_OptionParameterChanged);
                                      grid_Options.Children.Add(readOptions); break;
-                    case 0x01610000: CMDName = "ISO 15693 WriteBlock"; 
+                    case CommandList.HF_ISO15693_WriteBlock: CMDName = "ISO 15693 WriteBlock"; 
                                      Description = "Writes a Memory Block of an ISO 15693 Transponder";
                                      this.Background = Brushes.DarkSalmon;
                                      WriteBlockOptions writeOptions = new WriteBlockOptions(_optionBytes, _inputTextASCII);
@@ -384,7 +384,7 @@ namespace landeVel.CustomControls
                                      // the requested one, so it can be restored later.
                                      InputTextASCII = writeOptions.InputASCII;
                                      grid_Options.Children.Add(writeOptions); break;
-                    case 0x01640000: CMDName = "ISO 15693 R/W MultiBlock";
+                    case CommandList.HF_ISO15693_RWMultiBlocks: CMDName = "ISO 15693 R/W MultiBlock";
                                      Description = "Read/Write with single/multiple option of an ISO15693 Transponder";
                                      this.Background = Brushes.LightSalmon;
                                      RWMultiBlockOptions rwMultiOptions = new RWMultiBlockOptions(_optionBytes, _inputTextASCII);
@@ -393,7 +393,7 @@ namespace landeVel.CustomControls
                                      rwMultiOptions.InputFormatChanged += new OptionParameter.InputFormatChangedEventHandler(options_InputFormatChanged);
                                      InputTextASCII = rwMultiOptions.InputASCII;
                                      grid_Options.Children.Add(rwMultiOptions); break;
-                    case 0x01210000: CMDName = "ISO 15693 SetOption";
+                    case CommandList.HF_ISO15693_SetReaderOption: CMDName = "ISO 15693 SetOption";
                                      Description = "Sets the Option Flag to Read/Write a Memory Block of an ISO 15693 Transponder";
                                      this.Background = Brushes.DarkSalmon;
                                      // This empty frame is replaced two lines below by the
@@ -404,24 +404,24 @@ namespace landeVel.CustomControls
                                      ioptions.OptionParameterChanged += new OptionParameter.OptionParameterChangedEventHandler(cmd_OptionParameterChanged);
                                      grid_Options.Children.Add(ioptions); break;
                     //HF sydaRel-G
-                    case 0x01B10000: CMDName = "sydaRel-G UID";
+                    case CommandList.HF_iIDG_UID: CMDName = "sydaRel-G UID";
                                      Description = "Reads the UID of an sydaRel-G Transponder";
                                      this.Background = Brushes.DarkSalmon;
                                      OptionBytes = new Byte[] { };
                                      grid_Options.Children.Add(options); break;
-                    case 0x01900000: CMDName = "sydaRel-G RO Code";
+                    case CommandList.HF_iIDG_ROC: CMDName = "sydaRel-G RO Code";
                                      Description = "Reads the RO Code of an sydaRel-G Transponder";
                                      this.Background = Brushes.DarkSalmon;
                                      OptionBytes = new Byte[] { };
                                      grid_Options.Children.Add(options); break;
-                    case 0x01930000: CMDName = "sydaRel-G ReadBlock 16";
+                    case CommandList.HF_iIDG_ReadBlock16: CMDName = "sydaRel-G ReadBlock 16";
                                      Description = "Reads a 16 Bytes Memory Block of an sydaRel-G Transponder";
                                      this.Background = Brushes.DarkSalmon;
                                      iIDG_ReadBlockOptions iIDGReadOptions = new iIDG_ReadBlockOptions(_optionBytes);
                                      OptionBytes = iIDGReadOptions.GetOptionsBytes();
                                      iIDGReadOptions.OptionParameterChanged += new OptionParameter.OptionParameterChangedEventHandler(cmd_OptionParameterChanged);
                                      grid_Options.Children.Add(iIDGReadOptions); break;
-                    case 0x01920000: CMDName = "sydaRel-G WriteBlock 16";
+                    case CommandList.HF_iIDG_WriteBlock16: CMDName = "sydaRel-G WriteBlock 16";
                                      Description = "Writes a 16 Bytes Memory Block of an sydaRel-G Transponder";
                                      this.Background = Brushes.DarkSalmon;
                                      iIDG_WriteBlockOptions iIDGWriteOptions = new iIDG_WriteBlockOptions(_optionBytes, _inputTextASCII);
@@ -431,12 +431,12 @@ namespace landeVel.CustomControls
                                      InputTextASCII = iIDGWriteOptions.InputASCII;
                                      grid_Options.Children.Add(iIDGWriteOptions); break;
                     //HF sydaRel (ISO14443)
-                    case 0x01A10000: CMDName = "sydaRel-L RO Code";
+                    case CommandList.HF_iIDL_ROC: CMDName = "sydaRel-L RO Code";
                                      Description = "Reads the RO Code of an sydaRel-L Transponder";
                                      this.Background = Brushes.DarkSalmon;
                                      OptionBytes = new Byte[] { };
                                      grid_Options.Children.Add(options); break;
-                    case 0x01BD0000: CMDName = "sydaRel-L GetSensor";
+                    case CommandList.HF_iIDL_GetSensor: CMDName = "sydaRel-L GetSensor";
                                      Description = "Reads sensor data from a TELID® 2xx Transponder";
                                      this.Background = Brushes.DarkSalmon;
                                      iIDL_GetSensorOptions sensorOptions = new iIDL_GetSensorOptions(_optionBytes);
@@ -444,13 +444,13 @@ namespace landeVel.CustomControls
                                      sensorOptions.OptionParameterChanged += new OptionParameter.OptionParameterChangedEventHandler(cmd_OptionParameterChanged);
                                      grid_Options.Children.Add(sensorOptions); break;
                     //HF sydaRel (ISO14443) A
-                    case 0x01C80000: CMDName = "ISO 14443A UID";
+                    case CommandList.HF_ISO14443A_UID: CMDName = "ISO 14443A UID";
                                      Description = "Reads the UID of an ISO 14443A Transponder";
                                      this.Background = Brushes.DarkSalmon;
                                      OptionBytes = new Byte[] { };
                                      grid_Options.Children.Add(options); break;
                     //HF sydaRel (ISO14443) B
-                    case 0x01CB0000: CMDName = "ISO 14443B UID";
+                    case CommandList.HF_ISO14443B_UID: CMDName = "ISO 14443B UID";
                                      Description = "Reads the UID of an ISO 14443B Transponder";
                                      this.Background = Brushes.DarkSalmon;
                                      // Fixed payloads like this one cannot be edited. The frame is
@@ -458,21 +458,21 @@ namespace landeVel.CustomControls
                                      OptionBytes = new Byte[] { 0x00 };
                                      grid_Options.Children.Add(options); break;
                     //UHF
-                    case 0x023010FF: CMDName = "UHF Read EPCs";
+                    case CommandList.UHF_ReadEPCs: CMDName = "UHF Read EPCs";
                                      Description = "Reads the EPC Code of an UHF Transponder";
                                      this.Background = Brushes.LightCoral;
                                      ReadEpcOptions epcOptions = new ReadEpcOptions(_optionBytes);
                                      OptionBytes = epcOptions.GetOptionsBytes();
                                      epcOptions.OptionParameterChanged += new OptionParameter.OptionParameterChangedEventHandler(cmd_OptionParameterChanged);
                                      grid_Options.Children.Add(epcOptions); break;
-                    case 0x023012FF: CMDName = "UHF ReadWords";
+                    case CommandList.UHF_ReadWords: CMDName = "UHF ReadWords";
                                      Description = "Reads Memory Words of an UHF Transponder";
                                      this.Background = Brushes.LightCoral;
                                      ReadWordsOptions wordsOptions = new ReadWordsOptions(_optionBytes);
                                      OptionBytes = wordsOptions.GetOptionsBytes();
                                      wordsOptions.OptionParameterChanged += new OptionParameter.OptionParameterChangedEventHandler(cmd_OptionParameterChanged);
                                      grid_Options.Children.Add(wordsOptions); break;
-                    case 0x023014FF: CMDName = "UHF WriteWord";
+                    case CommandList.UHF_WriteWord: CMDName = "UHF WriteWord";
                                      Description = "Writes a Word into the Memory of an UHF Transponder";
                                      this.Background = Brushes.LightCoral;
                                      WriteWordOptions writeWordOptions = new WriteWordOptions(_optionBytes, _inputTextASCII);
@@ -481,14 +481,14 @@ namespace landeVel.CustomControls
                                      writeWordOptions.InputFormatChanged += new OptionParameter.InputFormatChangedEventHandler(options_InputFormatChanged);
                                      InputTextASCII = writeWordOptions.InputASCII;
                                      grid_Options.Children.Add(writeWordOptions); break;
-                    case 0x0230B0FF: CMDName = "UHF ReadTemperature";
+                    case CommandList.UHF_ReadTemp: CMDName = "UHF ReadTemperature";
                                      Description = "Reads a temperature value from a TELID® 41x Transponder";
                                      this.Background = Brushes.LightCoral;
                                      ReadTempOptions readTempOptions = new ReadTempOptions(_optionBytes);
                                      OptionBytes = readTempOptions.GetOptionsBytes();
                                      readTempOptions.OptionParameterChanged += new OptionParameter.OptionParameterChangedEventHandler(cmd_OptionParameterChanged);
                                      grid_Options.Children.Add(readTempOptions); break;
-                    case 0x0230C0FF: CMDName = "UHF GetSensor";
+                    case CommandList.UHF_GetSensorUhf: CMDName = "UHF GetSensor";
                                      Description = "Reads sensor data from a TELID® 4xx Transponder";
                                      this.Background = Brushes.LightCoral;
                                      GetSensorUhfOptions getSensorOptions = new GetSensorUhfOptions(_optionBytes);
@@ -496,100 +496,100 @@ namespace landeVel.CustomControls
                                      getSensorOptions.OptionParameterChanged += new OptionParameter.OptionParameterChangedEventHandler(cmd_OptionParameterChanged);
                                      grid_Options.Children.Add(getSensorOptions); break;
                     //READER
-                    case 0x021010FF: CMDName = "Read ReaderID";
+                    case CommandList.ReadReaderID: CMDName = "Read ReaderID";
                                      Description = "Reads the Reader ID information";
                                      this.Background = Brushes.Silver;
                                      OptionBytes = new Byte[] { 0x01 };
                                      grid_Options.Children.Add(options); break;
-                    case 0x021022FF: CMDName = "Select Antenna";
+                    case CommandList.SelectAntenna: CMDName = "Select Antenna";
                                      Description = "Selects the Antenna used to perform the RFID communication";
                                      this.Background = Brushes.Silver;     
                                      SelectAntennaOptions selectOptions = new SelectAntennaOptions(_optionBytes);
                                      OptionBytes = selectOptions.GetOptionsBytes();
                                      selectOptions.OptionParameterChanged += new OptionParameter.OptionParameterChangedEventHandler(cmd_OptionParameterChanged);
                                      grid_Options.Children.Add(selectOptions); break;
-                    case 0x021024FF: CMDName = "Config EEPROM";
+                    case CommandList.Config_EEPROM: CMDName = "Config EEPROM";
                                      Description = "Reads or writes in internal EEPROM";
                                      this.Background = Brushes.Silver;
                                      ConfigEEPromOptions eepromOptions = new ConfigEEPromOptions(_optionBytes);
                                      OptionBytes = eepromOptions.GetOptionsBytes();
                                      eepromOptions.OptionParameterChanged += new OptionParameter.OptionParameterChangedEventHandler(cmd_OptionParameterChanged);
                                      grid_Options.Children.Add(eepromOptions); break;
-                    case 0x021026FF: CMDName = "Soft Reset";
+                    case CommandList.SoftReset: CMDName = "Soft Reset";
                                      Description = "Resets the Device";
                                      this.Background = Brushes.Silver;
                                      OptionBytes = new Byte[] { 0x00 };
                                      grid_Options.Children.Add(options); break;
-                    case 0x021028FF: CMDName = "Get HW Info";
+                    case CommandList.GetHardwareInfo: CMDName = "Get HW Info";
                                      Description = "Reads the Hardware Information";
                                      this.Background = Brushes.Silver;
                                      OptionBytes = new Byte[] { 0x01, 0x00 };
                                      grid_Options.Children.Add(options); break;
-                    case 0x02102EFF: CMDName = "Set Output";
+                    case CommandList.SetOutput: CMDName = "Set Output";
                                      Description = "Sets the Outputs";
                                      this.Background = Brushes.LightSkyBlue;
                                      SetOutputOptions outputOptions = new SetOutputOptions(_optionBytes);
                                      OptionBytes = outputOptions.GetOptionsBytes();
                                      outputOptions.OptionParameterChanged += new OptionParameter.OptionParameterChangedEventHandler(cmd_OptionParameterChanged);
                                      grid_Options.Children.Add(outputOptions); break;
-                    case 0x021030FF: CMDName = "Set Buzzer";
+                    case CommandList.SetBuzzer: CMDName = "Set Buzzer";
                                      Description = "Sets the Reader internal Buzzer";
                                      this.Background = Brushes.LightSkyBlue;
                                      SetBuzzerOptions buzzerOptions = new SetBuzzerOptions(_optionBytes);
                                      OptionBytes = buzzerOptions.GetOptionsBytes();
                                      buzzerOptions.OptionParameterChanged += new OptionParameter.OptionParameterChangedEventHandler(cmd_OptionParameterChanged);
                                      grid_Options.Children.Add(buzzerOptions); break;
-                    case 0x02104AFF: CMDName = "Set Vibrator";
+                    case CommandList.SetVibrator: CMDName = "Set Vibrator";
                                      Description = "Set the Reder internal Vibrator";
                                      this.Background = Brushes.LightSkyBlue;
                                      SetVibratorOptions vibratorOptions = new SetVibratorOptions(_optionBytes);
                                      OptionBytes = vibratorOptions.GetOptionsBytes();
                                      vibratorOptions.OptionParameterChanged += new OptionParameter.OptionParameterChangedEventHandler(cmd_OptionParameterChanged);
                                      grid_Options.Children.Add(vibratorOptions); break;
-                    case 0x021032FF: CMDName = "Set LED";
+                    case CommandList.SetLED: CMDName = "Set LED";
                                      Description = "Sets the LEDs";
                                      this.Background = Brushes.LightSkyBlue;
                                      SetLedOptions ledOptions = new SetLedOptions(_optionBytes);
                                      OptionBytes = ledOptions.GetOptionsBytes();
                                      ledOptions.OptionParameterChanged += new OptionParameter.OptionParameterChangedEventHandler(cmd_OptionParameterChanged);
                                      grid_Options.Children.Add(ledOptions); break;
-                    case 0x021034FF: CMDName = "Display";
+                    case CommandList.Display: CMDName = "Display";
                                      Description = "Shows data in the device Display";
                                      this.Background = Brushes.LightSkyBlue;
                                      DisplayOptions displayOptions = new DisplayOptions(_optionBytes);
                                      OptionBytes = displayOptions.GetOptionsBytes();
                                      displayOptions.OptionParameterChanged += new OptionParameter.OptionParameterChangedEventHandler(cmd_OptionParameterChanged);
                                      grid_Options.Children.Add(displayOptions); break;
-                    case 0x021036FF: CMDName = "Get Time Date";
+                    case CommandList.TimeDate: CMDName = "Get Time Date";
                                      Description = "Reads the current internal device Date Time";
                                      this.Background = Brushes.Silver;
                                      OptionBytes = new Byte[] { 0x01 };
                                      grid_Options.Children.Add(options); break;
-                    case 0x021038FF: CMDName = "Stop Script";
+                    case CommandList.StopScript: CMDName = "Stop Script";
                                      Description = "Stops the Script and sets the device in DOC mode";
                                      this.Background = Brushes.Tomato;
                                      OptionBytes = new Byte[] { 0x00 };
                                      grid_Options.Children.Add(options); break;
-                    case 0x02103AFF: CMDName = "Bluetooth";
+                    case CommandList.Bluetooth: CMDName = "Bluetooth";
                                      Description = "Enables/Disables Bluetooth";
                                      this.Background = Brushes.Silver;
                                      BluetoothOptions bluetoothOptions = new BluetoothOptions(_optionBytes);
                                      OptionBytes = bluetoothOptions.GetOptionsBytes();
                                      bluetoothOptions.OptionParameterChanged += new OptionParameter.OptionParameterChangedEventHandler(cmd_OptionParameterChanged);
                                      grid_Options.Children.Add(bluetoothOptions); break;
-                    case 0x02103EFF: CMDName = "Get Trigger";
+                    case CommandList.GetTrigger: CMDName = "Get Trigger";
                                      Description = "Gets the Trigger status";
                                      this.Background = Brushes.Silver;
                                      GetTriggerOptions triggerOptions = new GetTriggerOptions(_optionBytes);
                                      OptionBytes = triggerOptions.GetOptionsBytes();
                                      triggerOptions.OptionParameterChanged += new OptionParameter.OptionParameterChangedEventHandler(cmd_OptionParameterChanged);
                                      grid_Options.Children.Add(triggerOptions); break;
-                    case 0x021044FF: CMDName = "SPC Trigger";
+                    case CommandList.SpcTrigger: CMDName = "SPC Trigger";
                                      Description = "Sends data to be recived by GetTrigger(Data)?";
                                      this.Background = Brushes.Silver;
                                      OptionBytes = new Byte[] { 0x01 };
                                      grid_Options.Children.Add(options); break;
-                    case 0x021080FF: CMDName = "I2C Send/Receive";
+                    case CommandList.I2cSendReceive: CMDName = "I2C Send/Receive";
                                      Description = "Sends data over I2C interface (only for PBC)";
                                      this.Background = Brushes.Silver;
                                      I2CSendReceiveOptions i2cOptions = new I2CSendReceiveOptions(_optionBytes, _inputTextASCII);
@@ -599,21 +599,21 @@ namespace landeVel.CustomControls
                                      InputTextASCII = i2cOptions.radio_ASCII.IsChecked == true;
                                      grid_Options.Children.Add(i2cOptions); break;
                     //SCRIPTGENERATOR
-                    case 0x02D012FF: CMDName = "Wait";
+                    case CommandList.Wait: CMDName = "Wait";
                                      Description = "Waits some delay time";
                                      this.Background = Brushes.LightYellow;
                                      WaitOptions waitOptions = new WaitOptions(_optionBytes);
                                      OptionBytes = waitOptions.GetOptionsBytes();
                                      waitOptions.OptionParameterChanged += new OptionParameter.OptionParameterChangedEventHandler(cmd_OptionParameterChanged);
                                      grid_Options.Children.Add(waitOptions); break;
-                    case 0x02D016FF: CMDName = "Branch";
+                    case CommandList.Branch: CMDName = "Branch";
                                      Description = "Jumps to the selected command";
                                      this.Background = Brushes.LightYellow;
                                      BranchOptions branchOption = new BranchOptions(_optionBytes);
                                      OptionBytes = branchOption.GetOptionsBytes();
                                      branchOption.OptionParameterChanged += new OptionParameter.OptionParameterChangedEventHandler(cmd_OptionParameterChanged);
                                      grid_Options.Children.Add(branchOption); break;
-                    case 0x02D018FF: CMDName = "If Branch";
+                    case CommandList.IfBranch: CMDName = "If Branch";
                                      Description = "Jumps to two different commands depending of condition";
                                      this.Background = Brushes.LightYellow;
                                      IfBranchOptions ifBranchOption = new IfBranchOptions(_optionBytes, _inputTextASCII);
@@ -622,21 +622,21 @@ namespace landeVel.CustomControls
                                      ifBranchOption.OptionParameterChanged += new OptionParameter.OptionParameterChangedEventHandler(cmd_OptionParameterChanged);
                                      ifBranchOption.InputFormatChanged += new OptionParameter.InputFormatChangedEventHandler(options_InputFormatChanged);
                                      grid_Options.Children.Add(ifBranchOption); break;
-                    case 0x02D01AFF: CMDName = "Set Working Register";
+                    case CommandList.SetWorkingRegister: CMDName = "Set Working Register";
                                      Description = "Sets the value of the Working Register";
                                      this.Background = Brushes.LightYellow;
                                      WorkingRegisterSetOptions setOption = new WorkingRegisterSetOptions(_optionBytes);
                                      OptionBytes = setOption.GetOptionsBytes();
                                      setOption.OptionParameterChanged += new OptionParameter.OptionParameterChangedEventHandler(cmd_OptionParameterChanged);
                                      grid_Options.Children.Add(setOption); break;
-                    case 0x02D01CFF: CMDName = "Modify Working Register";
+                    case CommandList.ModifyWorkingRegister: CMDName = "Modify Working Register";
                                      Description = "Increments/Decrements the value of the Working Register";
                                      this.Background = Brushes.LightYellow;
                                      WorkingRegisterModifyOptions modifyOption = new WorkingRegisterModifyOptions(_optionBytes);
                                      OptionBytes = modifyOption.GetOptionsBytes();
                                      modifyOption.OptionParameterChanged += new OptionParameter.OptionParameterChangedEventHandler(cmd_OptionParameterChanged);
                                      grid_Options.Children.Add(modifyOption); break;
-                    case 0x02D01EFF: CMDName = "Host Output";
+                    case CommandList.HostOutput: CMDName = "Host Output";
                                      Description = "Sends some bytes to a Host using a communication connection";
                                      this.Background = Brushes.LightSkyBlue;
                                      HostOutputOptions hostOption = new HostOutputOptions(_optionBytes, _inputTextASCII);
@@ -645,28 +645,28 @@ namespace landeVel.CustomControls
                                      hostOption.InputFormatChanged += new OptionParameter.InputFormatChangedEventHandler(options_InputFormatChanged);
                                      InputTextASCII = hostOption.InputASCII;
                                      grid_Options.Children.Add(hostOption); break;
-                    case 0x02D024FF: CMDName = "Show Menu";
+                    case CommandList.ShowMenu: CMDName = "Show Menu";
                                      Description = "Shows a menu and allows to jump to up to 4 different commands";
                                      this.Background = Brushes.LightSkyBlue;
                                      MenuOptions menuOption = new MenuOptions(_optionBytes);
                                      OptionBytes = menuOption.GetOptionsBytes();
                                      menuOption.OptionParameterChanged += new OptionParameter.OptionParameterChangedEventHandler(cmd_OptionParameterChanged);
                                      grid_Options.Children.Add(menuOption); break;
-                    case 0x02D026FF: CMDName = "Set Selected Menu";
+                    case CommandList.SetSelectedMenuIndex: CMDName = "Set Selected Menu";
                                      Description = "Selects the selected Menu option";
                                      this.Background = Brushes.LightSkyBlue;
                                      SetSelectedMenuOptions selectedMenuOption = new SetSelectedMenuOptions(_optionBytes);
                                      OptionBytes = selectedMenuOption.GetOptionsBytes();
                                      selectedMenuOption.OptionParameterChanged += new OptionParameter.OptionParameterChangedEventHandler(cmd_OptionParameterChanged);
                                      grid_Options.Children.Add(selectedMenuOption); break;
-                    case 0x02D028FF: CMDName = "Write MPC";
+                    case CommandList.WriteMPC: CMDName = "Write MPC";
                                      Description = "Writes data into MPC Memory.\nType 16. Format:\n   0x10 -> HEX\n   0x11 -> ASCII";
                                      this.Background = Brushes.SteelBlue;
                                      WriteMPCOptions writeMPCOptions = new WriteMPCOptions(_optionBytes);
                                      OptionBytes = writeMPCOptions.GetOptionsBytes();
                                      writeMPCOptions.OptionParameterChanged += new OptionParameter.OptionParameterChangedEventHandler(cmd_OptionParameterChanged);
                                      grid_Options.Children.Add(writeMPCOptions); break;
-                    case 0x02D02AFF: CMDName = "Stack Buffer";
+                    case CommandList.StackBuffer: CMDName = "Stack Buffer";
                                      Description = "Stores (or retreives) data into(/from) the internal StackBuffer (256Bytes max)";
                                      this.Background = Brushes.LightYellow;
                                      StackBufferOptions stackBufferOptions = new StackBufferOptions(_optionBytes, _inputTextASCII);
@@ -675,33 +675,33 @@ namespace landeVel.CustomControls
                                      stackBufferOptions.InputFormatChanged += new OptionParameter.InputFormatChangedEventHandler(options_InputFormatChanged);
                                      InputTextASCII = stackBufferOptions.InputASCII;
                                      grid_Options.Children.Add(stackBufferOptions); break;
-                    case 0x02D02CFF: CMDName = "Convert";
+                    case CommandList.Convert: CMDName = "Convert";
                                      Description = "Converts sensor measurements raw data into ASCII ";
                                      this.Background = Brushes.LightYellow;
                                      ConvertOptions convertOptions = new ConvertOptions(_optionBytes);
                                      OptionBytes = convertOptions.GetOptionsBytes();
                                      convertOptions.OptionParameterChanged += new OptionParameter.OptionParameterChangedEventHandler(cmd_OptionParameterChanged);
                                      grid_Options.Children.Add(convertOptions); break;
-                    case 0x02D02EFF: CMDName = "Replace";
+                    case CommandList.Replace: CMDName = "Replace";
                                      Description = "Replaces a series of bytes from the next command in the view";
                                      this.Background = Brushes.LightYellow;
                                      ReplaceOptions replaceOptions = new ReplaceOptions(_optionBytes);
                                      OptionBytes = replaceOptions.GetOptionsBytes();
                                      replaceOptions.OptionParameterChanged += new OptionParameter.OptionParameterChangedEventHandler(cmd_OptionParameterChanged);
                                      grid_Options.Children.Add(replaceOptions); break;
-                    case 0x02D02FFF: CMDName = "Separator";
+                    case CommandList.Separator: CMDName = "Separator";
                                      Description = "Inserts text at defined intervals";
                                      this.Background = Brushes.LightYellow;
                                      SeparatorOptions separatorOptions = new SeparatorOptions(_optionBytes);
                                      OptionBytes = separatorOptions.GetOptionsBytes();
                                      separatorOptions.OptionParameterChanged += new OptionParameter.OptionParameterChangedEventHandler(cmd_OptionParameterChanged);
                                      grid_Options.Children.Add(separatorOptions); break;
-                    case 0x02D030FF: CMDName = "BT iOS Eject";
+                    case CommandList.BtEject: CMDName = "BT iOS Eject";
                                      Description = "Toggles iOS Keyboard using a BT device connected in HID-Modus";
                                      this.Background = Brushes.LightYellow;
                                      this.OptionBytes = new Byte[] { 0x00, 0x00 };
                                      grid_Options.Children.Add(options); break;
-                    case 0x02D032FF: CMDName = "Find and Replace";
+                    case CommandList.FindAndReplace: CMDName = "Find and Replace";
                                      Description = "Finds the given byte in the selected buffer and replaces it with another";
                                      this.Background = Brushes.LightYellow;
                                      FindAndReplaceOptions findAndReplOptions = new FindAndReplaceOptions(_optionBytes);
@@ -767,9 +767,9 @@ namespace landeVel.CustomControls
             {
                 switch (CMDType)
                 {
-                    case 0x02D016FF: (grid_Options.Children[0] as BranchOptions).IncrementPointer(_currentInsertPoint); break;
-                    case 0x02D018FF: (grid_Options.Children[0] as IfBranchOptions).IncrementPointers(_currentInsertPoint); break;
-                    case 0x02D024FF: (grid_Options.Children[0] as MenuOptions).IncrementPointers(_currentInsertPoint); break;
+                    case CommandList.Branch: (grid_Options.Children[0] as BranchOptions).IncrementPointer(_currentInsertPoint); break;
+                    case CommandList.IfBranch: (grid_Options.Children[0] as IfBranchOptions).IncrementPointers(_currentInsertPoint); break;
+                    case CommandList.ShowMenu: (grid_Options.Children[0] as MenuOptions).IncrementPointers(_currentInsertPoint); break;
                 }
             }
             catch { }
@@ -784,9 +784,9 @@ namespace landeVel.CustomControls
             {
                 switch (CMDType)
                 {
-                    case 0x02D016FF: (grid_Options.Children[0] as BranchOptions).DecrementPointer(_currentDeletedPointer, Index); break;
-                    case 0x02D018FF: (grid_Options.Children[0] as IfBranchOptions).DecrementPointers(_currentDeletedPointer, Index); break;
-                    case 0x02D024FF: (grid_Options.Children[0] as MenuOptions).DecrementPointers(_currentDeletedPointer, Index); break;
+                    case CommandList.Branch: (grid_Options.Children[0] as BranchOptions).DecrementPointer(_currentDeletedPointer, Index); break;
+                    case CommandList.IfBranch: (grid_Options.Children[0] as IfBranchOptions).DecrementPointers(_currentDeletedPointer, Index); break;
+                    case CommandList.ShowMenu: (grid_Options.Children[0] as MenuOptions).DecrementPointers(_currentDeletedPointer, Index); break;
                 }
             }
             catch { }

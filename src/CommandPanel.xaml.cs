@@ -32,12 +32,12 @@ namespace landeVel.CustomControls
 
         public string CounterString
         {
-            get { return string.Format("{0}/{1}", Count, 154); }
+            get { return string.Format("{0}/{1}", Count, Constants.MaxCommands); }
         }
 
         public int Remaining
         {
-            get { return 154-Count; }
+            get { return Constants.MaxCommands-Count; }
         }
 
         public delegate void CommandListChangedEventHandler(object sender, int _count, string _counterString);
@@ -51,7 +51,7 @@ namespace landeVel.CustomControls
         public void AddControl(CommandControl _control)
         {
             // 154 is the fixed limit on entries, also used by CounterString and Remaining.
-            if (this.Count + 1 > 154)
+            if (this.Count + 1 > Constants.MaxCommands)
                 return;
 
             // A new control goes at the end, so its Index is the current child count before it is
@@ -128,7 +128,7 @@ namespace landeVel.CustomControls
             // limit.
             if (_index < rootPanel.Children.Count)
             {
-                if (this.Count + 1 > 154)
+                if (this.Count + 1 > Constants.MaxCommands)
                     return;
 
                 _control.Index = _index;
@@ -351,28 +351,28 @@ namespace landeVel.CustomControls
 
             if (AutoAddIfBr)
             {
-                // For these command ids, when AutoAddIfBr is set, a second command with id
-                // 47192319 is inserted right after the new one.
+                // For these command ids, when AutoAddIfBr is set, an If Branch is inserted right
+                // after the new one.
                 if (
-                    this.NextCmdID == 18874368u ||
-                    this.NextCmdID == 21037056u ||
-                    this.NextCmdID == 23134208u ||
-                    this.NextCmdID == 26214400u ||
-                    this.NextCmdID == 26345472u ||
-                    this.NextCmdID == 26411008u ||
-                    this.NextCmdID == 27328512u ||
-                    this.NextCmdID == 28377088u ||
-                    this.NextCmdID == 29163520u ||
-                    this.NextCmdID == 29884416u ||
-                    this.NextCmdID == 30081024u ||
-                    this.NextCmdID == 34612479u ||
-                    this.NextCmdID == 34617087u ||
-                    this.NextCmdID == 34619135u ||
-                    this.NextCmdID == 36704511u ||
-                    this.NextCmdID == 36705023u ||
-                    this.NextCmdID == 36705535u ||
-                    this.NextCmdID == 36745471u ||
-                    this.NextCmdID == 47196415u
+                    this.NextCmdID == CommandList.HF_ISO15693_UID ||
+                    this.NextCmdID == CommandList.HF_ISO15693_ReadBlock ||
+                    this.NextCmdID == CommandList.HF_ISO15693_WriteBlock ||
+                    this.NextCmdID == CommandList.HF_iIDG_ROC ||
+                    this.NextCmdID == CommandList.HF_iIDG_WriteBlock16 ||
+                    this.NextCmdID == CommandList.HF_iIDG_ReadBlock16 ||
+                    this.NextCmdID == CommandList.HF_iIDL_ROC ||
+                    this.NextCmdID == CommandList.HF_iIDG_UID ||
+                    this.NextCmdID == CommandList.HF_iIDL_GetSensor ||
+                    this.NextCmdID == CommandList.HF_ISO14443A_UID ||
+                    this.NextCmdID == CommandList.HF_ISO14443B_UID ||
+                    this.NextCmdID == CommandList.Config_EEPROM ||
+                    this.NextCmdID == CommandList.TimeDate ||
+                    this.NextCmdID == CommandList.GetTrigger ||
+                    this.NextCmdID == CommandList.UHF_ReadEPCs ||
+                    this.NextCmdID == CommandList.UHF_ReadWords ||
+                    this.NextCmdID == CommandList.UHF_WriteWord ||
+                    this.NextCmdID == CommandList.UHF_ReadTemp ||
+                    this.NextCmdID == CommandList.WriteMPC
                     )
                 {
                     // index + 1 is the slot just after the command inserted above; if that insert
@@ -380,7 +380,7 @@ namespace landeVel.CustomControls
                     // too.
                     this.InsertControl(
                         index + 1,
-                        new CommandControl(47192319u)
+                        new CommandControl(CommandList.IfBranch)
                         );
                     microsensys.DevTools.Tracer.WriteLine("Added new IfBranch automatically");
                 }

@@ -43,37 +43,37 @@ namespace landeVel.CustomControls.ButtonControls
             Button _button = sender as Button;
             if (ButtonPressedEvent != null)
             {
-                if (_button == button_HF_ISO15693_UID) { ButtonPressedEvent(this, new ButtonPressedEventArgs(0x1200000)); }
+                if (_button == button_HF_ISO15693_UID) { ButtonPressedEvent(this, new ButtonPressedEventArgs(CommandList.HF_ISO15693_UID)); }
 
-                if (_button == button_HF_ISO15693_SetOptionFlag) { ButtonPressedEvent(this, new ButtonPressedEventArgs(0x1210000)); }
+                if (_button == button_HF_ISO15693_SetOptionFlag) { ButtonPressedEvent(this, new ButtonPressedEventArgs(CommandList.HF_ISO15693_SetReaderOption)); }
 
-                if (_button == button_HF_ISO15693_ReadBlock) { ButtonPressedEvent(this, new ButtonPressedEventArgs(0x1410000)); }
+                if (_button == button_HF_ISO15693_ReadBlock) { ButtonPressedEvent(this, new ButtonPressedEventArgs(CommandList.HF_ISO15693_ReadBlock)); }
 
-                if (_button == button_HF_ISO15693_WriteBlock) { ButtonPressedEvent(this, new ButtonPressedEventArgs(0x1610000)); }
+                if (_button == button_HF_ISO15693_WriteBlock) { ButtonPressedEvent(this, new ButtonPressedEventArgs(CommandList.HF_ISO15693_WriteBlock)); }
 
                 // This button has no tooltip set in the constructor, but it still sends its own
                 // code.
-                if (_button == button_HF_ISO15693_RWMultiBlock) { ButtonPressedEvent(this, new ButtonPressedEventArgs(0x1640000)); }
+                if (_button == button_HF_ISO15693_RWMultiBlock) { ButtonPressedEvent(this, new ButtonPressedEventArgs(CommandList.HF_ISO15693_RWMultiBlocks)); }
 
-                if (_button == button_HF_iIDL_ROC) { ButtonPressedEvent(this, new ButtonPressedEventArgs(0x1A10000)); }
+                if (_button == button_HF_iIDL_ROC) { ButtonPressedEvent(this, new ButtonPressedEventArgs(CommandList.HF_iIDL_ROC)); }
 
                 // The tooltip names a different transponder family than the button's sydaRel-L name,
                 // while the code is its own distinct value.
-                if (_button == button_HF_iIDL_GetSensor) { ButtonPressedEvent(this, new ButtonPressedEventArgs(0x1BD0000)); }
+                if (_button == button_HF_iIDL_GetSensor) { ButtonPressedEvent(this, new ButtonPressedEventArgs(CommandList.HF_iIDL_GetSensor)); }
 
-                if (_button == button_HF_iIDG_ROC) { ButtonPressedEvent(this, new ButtonPressedEventArgs(0x1900000)); }
+                if (_button == button_HF_iIDG_ROC) { ButtonPressedEvent(this, new ButtonPressedEventArgs(CommandList.HF_iIDG_ROC)); }
 
-                if (_button == button_HF_iIDG_UID) { ButtonPressedEvent(this, new ButtonPressedEventArgs(0x1B10000)); }
+                if (_button == button_HF_iIDG_UID) { ButtonPressedEvent(this, new ButtonPressedEventArgs(CommandList.HF_iIDG_UID)); }
 
                 // The read and write codes are not in button order: write uses 0x1920000 and read
                 // uses 0x1930000.
-                if (_button == button_HF_iIDG_ReadBlock16) { ButtonPressedEvent(this, new ButtonPressedEventArgs(0x1930000)); }
+                if (_button == button_HF_iIDG_ReadBlock16) { ButtonPressedEvent(this, new ButtonPressedEventArgs(CommandList.HF_iIDG_ReadBlock16)); }
 
-                if (_button == button_HF_iIDG_WriteBlock16) { ButtonPressedEvent(this, new ButtonPressedEventArgs(0x1920000)); }
+                if (_button == button_HF_iIDG_WriteBlock16) { ButtonPressedEvent(this, new ButtonPressedEventArgs(CommandList.HF_iIDG_WriteBlock16)); }
 
-                if (_button == button_HF_ISO14443A_UID) { ButtonPressedEvent(this, new ButtonPressedEventArgs(0x1C80000)); }
+                if (_button == button_HF_ISO14443A_UID) { ButtonPressedEvent(this, new ButtonPressedEventArgs(CommandList.HF_ISO14443A_UID)); }
 
-                if (_button == button_HF_ISO14443B_UID) { ButtonPressedEvent(this, new ButtonPressedEventArgs(0x1CB0000)); }
+                if (_button == button_HF_ISO14443B_UID) { ButtonPressedEvent(this, new ButtonPressedEventArgs(CommandList.HF_ISO14443B_UID)); }
             }
         }
     }

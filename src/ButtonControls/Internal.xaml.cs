@@ -30,9 +30,9 @@ namespace landeVel.CustomControls.ButtonControls
             {
                 // Both codes in this panel end in 0xFF, like the codes in the MPC and Output
                 // panels.
-                if (_button == button_EEPROM) { ButtonPressedEvent(this, new ButtonPressedEventArgs(0x21024FF)); }
+                if (_button == button_EEPROM) { ButtonPressedEvent(this, new ButtonPressedEventArgs(CommandList.Config_EEPROM)); }
 
-                if (_button == button_I2cSendReceive) { ButtonPressedEvent(this, new ButtonPressedEventArgs(0x21080FF)); }
+                if (_button == button_I2cSendReceive) { ButtonPressedEvent(this, new ButtonPressedEventArgs(CommandList.I2cSendReceive)); }
             }
         }
     }

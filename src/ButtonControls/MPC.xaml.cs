@@ -30,7 +30,7 @@ namespace landeVel.CustomControls.ButtonControls
             Button _button = sender as Button;
             if (ButtonPressedEvent != null)
             {
-                if (_button == button_WriteMPC) { ButtonPressedEvent(this, new ButtonPressedEventArgs(0x2D028FF)); }
+                if (_button == button_WriteMPC) { ButtonPressedEvent(this, new ButtonPressedEventArgs(CommandList.WriteMPC)); }
             }
         }
     }

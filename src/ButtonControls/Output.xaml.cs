@@ -37,23 +37,23 @@ namespace landeVel.CustomControls.ButtonControls
             Button _button = sender as Button;
             if (ButtonPressedEvent != null)
             {
-                if (_button == button_Display) { ButtonPressedEvent(this, new ButtonPressedEventArgs(0x21034FF)); }
+                if (_button == button_Display) { ButtonPressedEvent(this, new ButtonPressedEventArgs(CommandList.Display)); }
 
-                if (_button == button_Buzzer) { ButtonPressedEvent(this, new ButtonPressedEventArgs(0x21030FF)); }
+                if (_button == button_Buzzer) { ButtonPressedEvent(this, new ButtonPressedEventArgs(CommandList.SetBuzzer)); }
 
-                if (_button == button_Vibrator) { ButtonPressedEvent(this, new ButtonPressedEventArgs(0x2104AFF)); }
+                if (_button == button_Vibrator) { ButtonPressedEvent(this, new ButtonPressedEventArgs(CommandList.SetVibrator)); }
 
-                if (_button == button_HostOutput) { ButtonPressedEvent(this, new ButtonPressedEventArgs(0x2D01EFF)); }
+                if (_button == button_HostOutput) { ButtonPressedEvent(this, new ButtonPressedEventArgs(CommandList.HostOutput)); }
 
-                if (_button == button_Menu) { ButtonPressedEvent(this, new ButtonPressedEventArgs(0x2D024FF)); }
+                if (_button == button_Menu) { ButtonPressedEvent(this, new ButtonPressedEventArgs(CommandList.ShowMenu)); }
 
                 // This selects the menu entry that a preceding Menu command shows. The tooltip
                 // says a menu can jump to up to 4 commands.
-                if (_button == button_SetMenuIndex) { ButtonPressedEvent(this, new ButtonPressedEventArgs(0x2D026FF)); }
+                if (_button == button_SetMenuIndex) { ButtonPressedEvent(this, new ButtonPressedEventArgs(CommandList.SetSelectedMenuIndex)); }
 
-                if (_button == button_SetOutput) { ButtonPressedEvent(this, new ButtonPressedEventArgs(0x2102EFF)); }
+                if (_button == button_SetOutput) { ButtonPressedEvent(this, new ButtonPressedEventArgs(CommandList.SetOutput)); }
 
-                if (_button == button_SetLED) { ButtonPressedEvent(this, new ButtonPressedEventArgs(0x21032FF)); }
+                if (_button == button_SetLED) { ButtonPressedEvent(this, new ButtonPressedEventArgs(CommandList.SetLED)); }
             }
         }
     }

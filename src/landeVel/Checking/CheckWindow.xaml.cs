@@ -60,7 +60,7 @@ namespace landeVel.Checking
 
 					switch (cmd.Type)
 					{
-						case 0x02D016FF:
+						case CommandList.Branch:
 							{
 								if (cmd.NextPointers.Count > 0)
 								{
@@ -76,19 +76,19 @@ namespace landeVel.Checking
 								labelTopStart += labelHeight + 0;
 								break;
 							}
-						case 0x02D018FF:
+						case CommandList.IfBranch:
 							{
 								labelCtrl.Background = Brushes.LightSeaGreen;
 								labelTopStart += labelHeight + 0;
 								break;
 							}
-						case 0x02D024FF:
+						case CommandList.ShowMenu:
 							{
 								labelCtrl.Background = Brushes.LightSkyBlue;
 								labelTopStart += labelHeight + 0;
 								break;
 							}
-						case 0x021038FF:
+						case CommandList.StopScript:
 							{
 								labelCtrl.Background = Brushes.LightCoral;
 								labelTopStart += labelHeight + 0;
@@ -130,7 +130,7 @@ namespace landeVel.Checking
 				{
 					foreach (CheckCMD cmd in m_cmds)
 					{
-						if (cmd.Type == 0x02D024FF)
+						if (cmd.Type == CommandList.ShowMenu)
 						{
 							for (int i = 0; i < cmd.NextPointers.Count; i++)
 							{
