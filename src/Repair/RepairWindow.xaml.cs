@@ -360,11 +360,11 @@ namespace landeVel.CustomControls.Repair
                             // to 0x127F is the 16-byte name, and everything from 0x1280 up is
                             // command data. Lines are assumed to be in address order, since
                             // payloads are simply appended.
-                            if (addr < (0x1000 + 0x270))
+                            if (addr < Constants.NameFirstByte)
                             {
                                 bytesheader.AddRange(readbuffer.ToArray());
                             }
-                            else if (addr < (0x1000 + 0x270 + 0x10))
+                            else if (addr < Constants.CMDsFirstByte)
                             {
                                 bytesname.AddRange(readbuffer.ToArray());
                             }
@@ -694,7 +694,7 @@ namespace landeVel.CustomControls.Repair
                             lines.Add("//Header data");
                             lines.Add("//base address 0x1000");
 
-                            int lineaddr = 0x1000;
+                            int lineaddr = Constants.ScriptMemoryStart;
                             while (bytesheader.Count > 0)
                             {
                                 linebytes.Clear();
@@ -723,7 +723,7 @@ namespace landeVel.CustomControls.Repair
                                 lineaddr += 16;
                                 // This fires after the 39th header line, so the comment is placed
                                 // just before the name line at 0x1270.
-                                if (lineaddr == 0x1270)
+                                if (lineaddr == Constants.NameFirstByte)
                                 {
                                     lines.Add("//Version name data");
                                     lines.Add("//address 0x1270");
@@ -798,7 +798,7 @@ namespace landeVel.CustomControls.Repair
                         buffer.Insert(0, 0x00);
                         buffer.Insert(0, 0x01);
                         buffer.Insert(0, Convert.ToByte(si.Headers.Count & 0xFF));
-                        buffer.Insert(0, Convert.ToByte((si.Headers.Count & 65280) >> 8));
+                        buffer.Insert(0, Convert.ToByte((si.Headers.Count & 0xFF00) >> 8));
                         while (buffer.Count < (19 * 16 - 2))
                         {
                             buffer.Add(0x00);
@@ -812,7 +812,7 @@ namespace landeVel.CustomControls.Repair
                         {
                             buffer.AddRange(item.Data);
                         }
-                        byte[] crc1 = Checksum.GetCRC16(buffer.ToArray(), false); ;
+                        byte[] crc1 = Checksum.GetCRC16(buffer.ToArray(), false);
                         buffer.RemoveRange(4, buffer.Count - 4);
                         buffer.Insert(0, crc1[1]);
                         buffer.Insert(0, crc1[0]);
