@@ -22,7 +22,7 @@ namespace landeVel.CustomControls.OptionControls.Script
         private const byte cmdHfStartIndex = (byte)0x80;
         private const byte cmdCustomStartIndex = (byte)0xE0;
         private const byte cmdExtraStartIndex = (byte)0xF0;
-        private const byte cmdTELID200Startindex = (byte)0xC0;
+        private const byte cmdTELID200StartIndex = (byte)0xC0;
 
         private const string firstHfItem = "TELID® 203";
         private const string firstT200Item = "TELID200.m/c";
@@ -178,26 +178,26 @@ namespace landeVel.CustomControls.OptionControls.Script
                 }
 
                 //command id to index
-                if (convertType >= 0x80)
+                if (convertType >= cmdHfStartIndex)
                 {
-                    if ((convertType >= (byte)0xC0) & (convertType < (byte)0xE0))
+                    if ((convertType >= cmdTELID200StartIndex) & (convertType < cmdCustomStartIndex))
                     {
-                        convertType -= 0xC0;
+                        convertType -= cmdTELID200StartIndex;
                         convertType += this.firstT200Index;
                     }
-                    else if (convertType < (byte)0xE0)
+                    else if (convertType < cmdCustomStartIndex)
                     {
-                        convertType -= 0x80;
+                        convertType -= cmdHfStartIndex;
                         convertType += this.firstHfIndex;
                     }
-                    else if (convertType < 0xF0)
+                    else if (convertType < cmdExtraStartIndex)
                     {
-                        convertType -= 0xE0;
+                        convertType -= cmdCustomStartIndex;
                         convertType += this.firstCustomIndex;
                     }
                     else
                     {
-                        convertType -= 0xF0;
+                        convertType -= cmdExtraStartIndex;
                         convertType += this.firstExtraIndex;
                     }
                 }
@@ -222,7 +222,7 @@ namespace landeVel.CustomControls.OptionControls.Script
                 this.radioButton_Dest_Stack.IsChecked = !this.radioButton_Dest_Int.IsChecked;
 
                 // override parameters 
-                if (_optionBytes[1] >= 0xE0)
+                if (_optionBytes[1] >= cmdCustomStartIndex)
                 {
                     switch (_optionBytes[5])
                     {
@@ -350,37 +350,37 @@ namespace landeVel.CustomControls.OptionControls.Script
             {
                 resendOptions.Add((byte)0x00);
 
-                int actualSelectedIndex = 0;
+                int commandId = 0;
 
 
                 // Entries before the first HF item are sent as their own ID. The rest are mapped back
                 // to their block ID, the reverse of the constructor's mapping.
                 if (this.comboBox_Type.SelectedIndex < this.firstHfIndex)
                 {
-                    actualSelectedIndex = (byte)this.comboBox_Type.SelectedIndex;
+                    commandId = (byte)this.comboBox_Type.SelectedIndex;
                 }
                 else if (this.comboBox_Type.SelectedIndex >= this.firstT200Index && this.comboBox_Type.SelectedIndex < this.firstCustomIndex)
                 {
-                    actualSelectedIndex = this.comboBox_Type.SelectedIndex - this.firstT200Index;
-                    actualSelectedIndex += ConvertOptions.cmdTELID200Startindex;
+                    commandId = this.comboBox_Type.SelectedIndex - this.firstT200Index;
+                    commandId += ConvertOptions.cmdTELID200StartIndex;
                 }
                 else if (this.comboBox_Type.SelectedIndex < this.firstCustomIndex)
                 {
-                    actualSelectedIndex = this.comboBox_Type.SelectedIndex - this.firstHfIndex;
-                    actualSelectedIndex += ConvertOptions.cmdHfStartIndex;
+                    commandId = this.comboBox_Type.SelectedIndex - this.firstHfIndex;
+                    commandId += ConvertOptions.cmdHfStartIndex;
                 }
                 else if (this.comboBox_Type.SelectedIndex < this.firstExtraIndex)
                 {
-                    actualSelectedIndex = this.comboBox_Type.SelectedIndex - this.firstCustomIndex;
-                    actualSelectedIndex += ConvertOptions.cmdCustomStartIndex;
+                    commandId = this.comboBox_Type.SelectedIndex - this.firstCustomIndex;
+                    commandId += ConvertOptions.cmdCustomStartIndex;
                 }
                 else // extra commands
                 {
-                    actualSelectedIndex = this.comboBox_Type.SelectedIndex - this.firstExtraIndex;
-                    actualSelectedIndex += ConvertOptions.cmdExtraStartIndex;
+                    commandId = this.comboBox_Type.SelectedIndex - this.firstExtraIndex;
+                    commandId += ConvertOptions.cmdExtraStartIndex;
                 }
 
-                resendOptions.Add((byte)actualSelectedIndex);
+                resendOptions.Add((byte)commandId);
 
 
 
@@ -406,7 +406,7 @@ namespace landeVel.CustomControls.OptionControls.Script
 
                 // length options
 
-                if (actualSelectedIndex >= 0xE0)
+                if (commandId >= cmdCustomStartIndex)
                 {
                     if (this.radioButton_LengthAuto.IsChecked.Value)
                         resendOptions.Add((byte)0xFF);
@@ -421,7 +421,7 @@ namespace landeVel.CustomControls.OptionControls.Script
                     if (this.radioButton_LengthValue.IsChecked.Value)
                         resendOptions.Add((byte)this.byteUpDown_Length.Value);
 
-                    if (actualSelectedIndex == 0xF4) // Split with separator
+                    if (commandId == 0xF4) // Split with separator
                     {
                         // An empty separator is sent as 0x09.
                         if (this.textBox_Separator.Text.Length>0) resendOptions.Add(HEXString.ToByte(this.textBox_Separator.Text));

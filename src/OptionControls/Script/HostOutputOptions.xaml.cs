@@ -61,9 +61,9 @@ namespace landeVel.CustomControls.OptionControls.Script
                 // check if source is supported
                 switch (_optionBytes[1])
                 {
-                    case 0x00:  // Internal Register
-                    case 0x01:  // External Hex
-                    case 0x02:  // Internal Register Stack
+                    case (byte)_Source.Internal_Register:
+                    case (byte)_Source.External_Data_Hex:
+                    case (byte)_Source.Internal_Register_RingBuffer:
                         break;
                     default:
                         throw new Exception("Source not supported");
@@ -125,8 +125,8 @@ namespace landeVel.CustomControls.OptionControls.Script
                         // CAN-ID is present. For example, 01 00 01 00 00 10 04 gives Length 16 and
                         // From 4.
                         this.radioButton_IntData.IsChecked = true;
-                        ((byteUpDown_Length as Xceed.Wpf.Toolkit.ByteUpDown)).Value = _optionBytes[2] == (byte)DestinationType._CAN_Command ? _optionBytes[7] : _optionBytes[5];
-                        ((byteUpDown_From as Xceed.Wpf.Toolkit.ByteUpDown)).Value = _optionBytes[2] == (byte)DestinationType._CAN_Command ? _optionBytes[8] : _optionBytes[6];
+                        byteUpDown_Length.Value = _optionBytes[2] == (byte)DestinationType._CAN_Command ? _optionBytes[7] : _optionBytes[5];
+                        byteUpDown_From.Value = _optionBytes[2] == (byte)DestinationType._CAN_Command ? _optionBytes[8] : _optionBytes[6];
                         break;
                     case (byte)_Source.External_Data_Hex:
                         this.radioButton_ExtData.IsChecked = true;
@@ -162,13 +162,13 @@ namespace landeVel.CustomControls.OptionControls.Script
                         this.radioButton_Stack.IsChecked = true;
                         if (_optionBytes[2] == (byte)DestinationType._CAN_Command)
                         {
-                            ((byteUpDown_Length as Xceed.Wpf.Toolkit.ByteUpDown)).Value = _optionBytes[7];
-                            ((byteUpDown_From as Xceed.Wpf.Toolkit.ByteUpDown)).Value = _optionBytes[8];
+                            byteUpDown_Length.Value = _optionBytes[7];
+                            byteUpDown_From.Value = _optionBytes[8];
                         }
                         else
                         {
-                            ((byteUpDown_Length as Xceed.Wpf.Toolkit.ByteUpDown)).Value = _optionBytes[5];
-                            ((byteUpDown_From as Xceed.Wpf.Toolkit.ByteUpDown)).Value = _optionBytes[6];
+                            byteUpDown_Length.Value = _optionBytes[5];
+                            byteUpDown_From.Value = _optionBytes[6];
                         }
                         break;
                     default:
@@ -404,8 +404,8 @@ namespace landeVel.CustomControls.OptionControls.Script
                 if (radioButton_IntData.IsChecked.Value || radioButton_Stack.IsChecked.Value)// Internal Data
                 {
                     // Length is written before From, in the order the constructor reads them back.
-                    opts.Add((byte)((byteUpDown_Length as Xceed.Wpf.Toolkit.ByteUpDown)).Value);
-                    opts.Add((byte)((byteUpDown_From as Xceed.Wpf.Toolkit.ByteUpDown)).Value);
+                    opts.Add((byte)byteUpDown_Length.Value);
+                    opts.Add((byte)byteUpDown_From.Value);
                 }
 
                 // External Hex String
