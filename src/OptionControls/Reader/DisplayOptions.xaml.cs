@@ -15,9 +15,9 @@ namespace landeVel.CustomControls.OptionControls.Reader
         /// hardware and font size; SetExampleDisplay picks between the Classic and PRO pair.
         /// </summary>
         internal const Int32 SmallLineLength_Classic   = 16;
-        internal const Int32 BigLinelength_Classic     = 8;
-        internal const Int32 SmallLinelength_PRO        = 21;
-        internal const Int32 BiglineLength_PRO          = 10;
+        internal const Int32 BigLineLength_Classic     = 8;
+        internal const Int32 SmallLineLength_PRO        = 21;
+        internal const Int32 BigLineLength_PRO          = 10;
 
         /// <summary>
         /// Raised with the full byte array from GetOptionsBytes after every change that affects the
@@ -122,9 +122,9 @@ namespace landeVel.CustomControls.OptionControls.Reader
                         {
                             radioButton_IntData_HEX.IsChecked = true;
                         }
-                        // Bit 0x10 (the value 16) of the options byte selects the small font;
+                        // Bit 0x10 of the options byte selects the small font;
                         // clear means big.
-                        if ((optionBytes[1] & SmallLineLength_Classic) != 0)
+                        if ((optionBytes[1] & 0x10) != 0)
                         {
                             radioButton_IntData_Small.IsChecked = true;
                         }
@@ -163,7 +163,7 @@ namespace landeVel.CustomControls.OptionControls.Reader
                         {
                             radioButton_Text_HEX.IsChecked = true;
                         }
-                        if ((optionBytes[1] & SmallLineLength_Classic) != 0)
+                        if ((optionBytes[1] & 0x10) != 0)
                         {
                             radioButton_Text_Small.IsChecked = true;
                         }
@@ -224,7 +224,7 @@ namespace landeVel.CustomControls.OptionControls.Reader
                         {
                             radioButton_Stack_HEX.IsChecked = true;
                         }
-                        if ((optionBytes[1] & SmallLineLength_Classic) != 0)
+                        if ((optionBytes[1] & 0x10) != 0)
                         {
                             radioButton_Stack_Small.IsChecked = true;
                         }
@@ -390,7 +390,7 @@ namespace landeVel.CustomControls.OptionControls.Reader
                         if (radioButton_IntData_ASCII.IsChecked.Value)
                             displayOptions |= 0x01;
                         if (radioButton_IntData_Small.IsChecked.Value)
-                            displayOptions |= SmallLineLength_Classic;
+                            displayOptions |= 0x10;
                         optionBytes.Add(displayOptions);
                         optionBytes.Add(byteUpDown_IntData_From.Value.Value);
                         optionBytes.Add(byteUpDown_IntData_Length.Value.Value);
@@ -420,7 +420,7 @@ namespace landeVel.CustomControls.OptionControls.Reader
                         if (radioButton_Text_ASCII.IsChecked.Value)
                             displayOptions |= 0x01;
                         if (radioButton_Text_Small.IsChecked.Value)
-                            displayOptions |= SmallLineLength_Classic;
+                            displayOptions |= 0x10;
                             optionBytes.Add(displayOptions);
                         // The length is cast to a byte, so text longer than 255 characters wraps;
                         // 300 characters would be sent as length 44 with all 300 bytes following.
@@ -453,7 +453,7 @@ namespace landeVel.CustomControls.OptionControls.Reader
                         if (radioButton_Stack_ASCII.IsChecked.Value)
                             displayOptions |= 0x01;
                         if (radioButton_Stack_Small.IsChecked.Value)
-                            displayOptions |= SmallLineLength_Classic;
+                            displayOptions |= 0x10;
                         optionBytes.Add(displayOptions);
                         optionBytes.Add(byteUpDown_Stack_From.Value.Value);
                         optionBytes.Add(byteUpDown_Stack_Length.Value.Value);
@@ -487,8 +487,8 @@ namespace landeVel.CustomControls.OptionControls.Reader
             try
             {
                 // Determine small and big line length based on hardware
-                Int32 smallLineLength = RadioButton_Classic.IsChecked.Value ? SmallLineLength_Classic : SmallLinelength_PRO;
-                Int32 bigLineLength = RadioButton_Classic.IsChecked.Value ? BigLinelength_Classic : BiglineLength_PRO;
+                Int32 smallLineLength = RadioButton_Classic.IsChecked.Value ? SmallLineLength_Classic : SmallLineLength_PRO;
+                Int32 bigLineLength = RadioButton_Classic.IsChecked.Value ? BigLineLength_Classic : BigLineLength_PRO;
 
                 if (_text != null)
                 {
@@ -660,12 +660,12 @@ namespace landeVel.CustomControls.OptionControls.Reader
                         // Stacking Level previews always use the PRO line lengths, whatever
                         // hardware is selected; over 21 characters the text is cut to 19 plus
                         // "..", so the second line holds at most 11.
-                        if (_text.Length > BiglineLength_PRO)
+                        if (_text.Length > BigLineLength_PRO)
                         {
-                            if (_text.Length > SmallLinelength_PRO)
+                            if (_text.Length > SmallLineLength_PRO)
                                 _text = _text.Substring(0, 19) + "..";
-                            String firstLine = _text.Substring(0, BiglineLength_PRO);
-                            textBox_Example.Text = firstLine + "\n" + _text.Substring(BiglineLength_PRO);
+                            String firstLine = _text.Substring(0, BigLineLength_PRO);
+                            textBox_Example.Text = firstLine + "\n" + _text.Substring(BigLineLength_PRO);
                         }
                         else
                         {
@@ -679,14 +679,14 @@ namespace landeVel.CustomControls.OptionControls.Reader
                         {
                             textBox_Example.FontSize = 14;
                         }
-                        if (_text.Length > SmallLinelength_PRO)
+                        if (_text.Length > SmallLineLength_PRO)
                         {
                             // Over 82 characters the text is cut to 82 plus "..", and everything
                             // after the first 21 goes on the second line without further wrapping.
-                            if (_text.Length > (SmallLinelength_PRO * 4) - 2)
-                                _text = _text.Substring(0, (SmallLinelength_PRO * 4) - 2) + "..";
-                            String firstLine = _text.Substring(0, SmallLinelength_PRO);
-                            textBox_Example.Text = firstLine + "\n" + _text.Substring(SmallLinelength_PRO);
+                            if (_text.Length > (SmallLineLength_PRO * 4) - 2)
+                                _text = _text.Substring(0, (SmallLineLength_PRO * 4) - 2) + "..";
+                            String firstLine = _text.Substring(0, SmallLineLength_PRO);
+                            textBox_Example.Text = firstLine + "\n" + _text.Substring(SmallLineLength_PRO);
                         }
                         else
                         {
