@@ -32,9 +32,9 @@ namespace landeVel.CustomControls.Repair
         /// Runs once during InitializeComponent before the error label exists, so it bails out
         /// until then.
         /// </summary>
-        private void label_CmdHex_TextChanged(object sender, System.Windows.Controls.TextChangedEventArgs e)
+        private void textBox_CmdHex_TextChanged(object sender, System.Windows.Controls.TextChangedEventArgs e)
         {
-            if (label_CmdHExError == null)
+            if (label_CmdHexError == null)
                 return;
 
             try
@@ -58,8 +58,8 @@ namespace landeVel.CustomControls.Repair
                 // only once the CRC matches.
                 if (_crcIsWrong)
                 {
-                    label_CmdHExError.Text = "CRC ERROR!: " + HEXString.FromByteArray(_calculatedCRC, " ");
-                    label_CmdHExError.Background = Brushes.Tomato;
+                    label_CmdHexError.Text = "CRC ERROR!: " + HEXString.FromByteArray(_calculatedCRC, " ");
+                    label_CmdHexError.Background = Brushes.Tomato;
                     button_UpdateCRC.Visibility = Visibility.Visible;
                     return;
                 }
@@ -72,8 +72,8 @@ namespace landeVel.CustomControls.Repair
                 // checksum.
                 if (_CmdListByte.Count < 4)
                 {
-                    label_CmdHExError.Text = "Not enough bytes!";
-                    label_CmdHExError.Background = Brushes.Tomato;
+                    label_CmdHexError.Text = "Not enough bytes!";
+                    label_CmdHexError.Background = Brushes.Tomato;
                     return;
                 }
 
@@ -85,8 +85,8 @@ namespace landeVel.CustomControls.Repair
 
                         if (_CmdListByte.Count != _CmdListByte[2] + 5)
                         {
-                            label_CmdHExError.Text = string.Format("Prot 3000: Length error! Should be {0:X2}", _CmdListByte.Count - 5);
-                            label_CmdHExError.Background = Brushes.Tomato;
+                            label_CmdHexError.Text = string.Format("Prot 3000: Length error! Should be {0:X2}", _CmdListByte.Count - 5);
+                            label_CmdHexError.Background = Brushes.Tomato;
                             return;
                         }
                         break;
@@ -97,25 +97,25 @@ namespace landeVel.CustomControls.Repair
 
                         if (_CmdListByte.Count != (_CmdListByte[2] * 256) + _CmdListByte[3] + 4)
                         {
-                            label_CmdHExError.Text = string.Format("Prot v4: Length error! Should be {0:X4}", _CmdListByte.Count - 4);
-                            label_CmdHExError.Background = Brushes.Tomato;
+                            label_CmdHexError.Text = string.Format("Prot v4: Length error! Should be {0:X4}", _CmdListByte.Count - 4);
+                            label_CmdHexError.Background = Brushes.Tomato;
                             return;
                         }
                         break;
 
                     default:
-                        label_CmdHExError.Text = "Protocol unknown";
-                        label_CmdHExError.Background = Brushes.Tomato;
+                        label_CmdHexError.Text = "Protocol unknown";
+                        label_CmdHexError.Background = Brushes.Tomato;
                         return;
                 }
 
-                label_CmdHExError.Text = "";
-                label_CmdHExError.Background = Brushes.Transparent;
+                label_CmdHexError.Text = "";
+                label_CmdHexError.Background = Brushes.Transparent;
             }
             catch
             {
                 // The background is left as it was, so it may still show the last state's colour.
-                label_CmdHExError.Text = "Could not convert & check!";
+                label_CmdHexError.Text = "Could not convert & check!";
             }
         }
 

@@ -474,8 +474,8 @@ namespace landeVel.CustomControls.Repair
                         // the control is not added to the panel.
                         if ((item[0] > bytescmds.Count) || ((item[0] + item[1]) > bytescmds.Count))
                         {
-                            cmdc.label_CmdHExError.Text = "Not enough bytes!";
-                            cmdc.label_CmdHExError.Background = Brushes.Tomato;
+                            cmdc.label_CmdHexError.Text = "Not enough bytes!";
+                            cmdc.label_CmdHexError.Background = Brushes.Tomato;
                         }
                         else
                         {
@@ -568,7 +568,7 @@ namespace landeVel.CustomControls.Repair
                 int lastindex = m_filename.LastIndexOf('.');
                 string ext = m_filename.Substring(lastindex);
                 int cmdPointer = 0;
-                int address = 0;
+                int length = 0;
                 List<byte> buffer = new List<byte>();
                 switch (ext)
                 {
@@ -577,7 +577,7 @@ namespace landeVel.CustomControls.Repair
                         _si.Name = scriptName.label_Name.Text;
                         _si.Description = m_xmlDescription;
                         cmdPointer = 0;
-                        address = 0;
+                        length = 0;
                         buffer.Clear();
                         foreach (CmdControl item in cmdsPanel.Children)
                         {
@@ -590,11 +590,11 @@ namespace landeVel.CustomControls.Repair
                             // 0xFFFF lose their high bits.
                             buffer.Add(Convert.ToByte((cmdPointer & 0xFF00) >> 8));
                             buffer.Add(Convert.ToByte(cmdPointer & 0x00FF));
-                            address = _si.CMDs[_si.CMDs.Count - 1].Data.Count;
-                            buffer.Add(Convert.ToByte((address & 0xFF00) >> 8));
-                            buffer.Add(Convert.ToByte(address & 0x00FF));
+                            length = _si.CMDs[_si.CMDs.Count - 1].Data.Count;
+                            buffer.Add(Convert.ToByte((length & 0xFF00) >> 8));
+                            buffer.Add(Convert.ToByte(length & 0x00FF));
                             _si.Headers.Add(new HeaderInfo(item.label_CmdName.Text, Convert.ToInt32(item.label_Counter.Text), buffer.ToArray()));
-                            cmdPointer += address;
+                            cmdPointer += length;
                         }
 
                         buffer.Clear();
@@ -650,17 +650,17 @@ namespace landeVel.CustomControls.Repair
                             bytesheader.Add(0x00);
                             List<byte> bytescmds = new List<byte>();
                             cmdPointer = 0;
-                            address = 0;
+                            length = 0;
                             buffer.Clear();
                             foreach (CmdControl item in cmdsPanel.Children)
                             {
                                 bytescmds.AddRange(HEXString.ToByteArray(item.textBox_CmdHex.Text));
                                 bytesheader.Add(Convert.ToByte((cmdPointer & 0xFF00) >> 8));
                                 bytesheader.Add(Convert.ToByte(cmdPointer & 0x00FF));
-                                address = HEXString.ToByteArray(item.textBox_CmdHex.Text).Length;
-                                bytesheader.Add(Convert.ToByte((address & 0xFF00) >> 8));
-                                bytesheader.Add(Convert.ToByte(address & 0x00FF));
-                                cmdPointer += address;
+                                length = HEXString.ToByteArray(item.textBox_CmdHex.Text).Length;
+                                bytesheader.Add(Convert.ToByte((length & 0xFF00) >> 8));
+                                bytesheader.Add(Convert.ToByte(length & 0x00FF));
+                                cmdPointer += length;
                             }
 
                             while (bytesheader.Count < (16 * 39 - 2))
@@ -774,7 +774,7 @@ namespace landeVel.CustomControls.Repair
                         si.Name = scriptName.label_Name.Text;
                         si.Description = m_xmlDescription;
                         cmdPointer = 0;
-                        address = 0;
+                        length = 0;
                         buffer.Clear();
                         foreach (CmdControl item in cmdsPanel.Children)
                         {
@@ -783,11 +783,11 @@ namespace landeVel.CustomControls.Repair
 
                             buffer.Add(Convert.ToByte((cmdPointer & 0xFF00) >> 8));
                             buffer.Add(Convert.ToByte(cmdPointer & 0x00FF));
-                            address = si.CMDs[si.CMDs.Count - 1].Data.Count;
-                            buffer.Add(Convert.ToByte((address & 0xFF00) >> 8));
-                            buffer.Add(Convert.ToByte(address & 0x00FF));
+                            length = si.CMDs[si.CMDs.Count - 1].Data.Count;
+                            buffer.Add(Convert.ToByte((length & 0xFF00) >> 8));
+                            buffer.Add(Convert.ToByte(length & 0x00FF));
                             si.Headers.Add(new HeaderInfo(item.label_CmdName.Text, Convert.ToInt32(item.label_Counter.Text), buffer.ToArray()));
-                            cmdPointer += address;
+                            cmdPointer += length;
                         }
 
                         buffer.Clear();
