@@ -70,28 +70,28 @@ namespace landeVel.Checking
 								{
 									labelCtrl.Background = Brushes.LightSlateGray;
 								}
-								// These block types add nothing here (height + 0), so every label
-								// advances by the same 30 pixels; Index-based lookups into points
+								// These block types leave one more label height below them (50
+								// pixels in all, 30 for the others); Index-based lookups into points
 								// rely on that one entry per command regardless of type.
-								labelTopStart += labelHeight + 0;
+								labelTopStart += labelHeight;
 								break;
 							}
 						case CommandList.IfBranch:
 							{
 								labelCtrl.Background = Brushes.LightSeaGreen;
-								labelTopStart += labelHeight + 0;
+								labelTopStart += labelHeight;
 								break;
 							}
 						case CommandList.ShowMenu:
 							{
 								labelCtrl.Background = Brushes.LightSkyBlue;
-								labelTopStart += labelHeight + 0;
+								labelTopStart += labelHeight;
 								break;
 							}
 						case CommandList.StopScript:
 							{
 								labelCtrl.Background = Brushes.LightCoral;
-								labelTopStart += labelHeight + 0;
+								labelTopStart += labelHeight;
 								break;
 							}
 						// Unknown types only get the default colour; they still occupy a row and a
@@ -115,10 +115,10 @@ namespace landeVel.Checking
 				double spaceRightLimit = 700;
 				double incrementator = 0.8;
 
-				List<Point[]> blueLines = new List<Point[]>();
+				List<Point[]> blackLines = new List<Point[]>();
 				List<Point[]> greenLines = new List<Point[]>();
 				List<Point[]> redLines = new List<Point[]>();
-				List<Point[]> orangeLines = new List<Point[]>();
+				List<Point[]> blueLines = new List<Point[]>();
 
 				List<Point[]> purpleLines = new List<Point[]>();
 				List<Point[]> aquaLines = new List<Point[]>();
@@ -156,7 +156,7 @@ namespace landeVel.Checking
 											// height, so the curve bulges outward by a fixed
 											// amount whatever the jump distance.
 											points1[1] = new Point(Math.Abs(points1[0].X) - increment, Math.Min(points1[0].Y, points1[2].Y) + (Math.Abs(points1[2].Y - points1[0].Y) / 2));
-											orangeLines.Add(points1);
+											blueLines.Add(points1);
 
 
 											break;
@@ -225,7 +225,7 @@ namespace landeVel.Checking
 											// effectively a straight vertical link.
 											points1[1] = new Point(Math.Abs(points1[2].X) - 0, points1[0].Y + Math.Abs(points1[2].Y - points1[0].Y) / 2);
 
-											blueLines.Add(points1);
+											blackLines.Add(points1);
 										}
 										else
 										{
@@ -318,16 +318,16 @@ namespace landeVel.Checking
 					Tracer.WriteLine("CheckWindow Exception generating points");
 				}
 
-				PathGeometry blueGeo = new PathGeometry();
+				PathGeometry blackGeo = new PathGeometry();
 				PathGeometry greenGeo = new PathGeometry();
 				PathGeometry redGeo = new PathGeometry();
-				PathGeometry orangeGeo = new PathGeometry();
+				PathGeometry blueGeo = new PathGeometry();
 
                 PathGeometry purpleGeo= new PathGeometry();
                 PathGeometry aquaGeo = new PathGeometry();
 				PathGeometry goldGeo = new PathGeometry();
 
-				foreach (Point[] points1 in blueLines)
+				foreach (Point[] points1 in blackLines)
 				{
 					PathFigure pf = new PathFigure();
 					pf.StartPoint = points1[0];
@@ -335,7 +335,7 @@ namespace landeVel.Checking
 					// a quadratic curve through the single midpoint control.
 					pf.Segments.Add(new BezierSegment(points1[0], points1[1], points1[2], true));
 
-					blueGeo.Figures.Add(pf);
+					blackGeo.Figures.Add(pf);
 				}
 
 				foreach (Point[] points1 in greenLines)
@@ -356,13 +356,13 @@ namespace landeVel.Checking
 					redGeo.Figures.Add(pf);
 				}
 
-				foreach (Point[] points1 in orangeLines)
+				foreach (Point[] points1 in blueLines)
 				{
 					PathFigure pf = new PathFigure();
 					pf.StartPoint = points1[0];
 					pf.Segments.Add(new BezierSegment(points1[0], points1[1], points1[2], true));
 
-					orangeGeo.Figures.Add(pf);
+					blueGeo.Figures.Add(pf);
 				}
 
 				foreach (Point[] points1 in purpleLines)
@@ -397,7 +397,7 @@ namespace landeVel.Checking
 				Path pathCtrl = new Path();
 				pathCtrl.StrokeThickness = 1;
 				pathCtrl.Stroke = Brushes.Black;
-				pathCtrl.Data = blueGeo;
+				pathCtrl.Data = blackGeo;
 
 				grid_Controls.Children.Add(pathCtrl);
 
@@ -415,12 +415,10 @@ namespace landeVel.Checking
 
 				grid_Controls.Children.Add(pathCtrl);
 
-				// The orange list is drawn in blue, so slot-0 jumps share a hue family with the
-				// near-neighbour black links only by brush, not by list name.
 				pathCtrl = new Path();
 				pathCtrl.StrokeThickness = 1;
 				pathCtrl.Stroke = Brushes.Blue;
-				pathCtrl.Data = orangeGeo;
+				pathCtrl.Data = blueGeo;
 
 				grid_Controls.Children.Add(pathCtrl);
 

@@ -42,15 +42,15 @@ namespace landeVel.Checking
         }
 
 		// Getting position from LabelControl imposible if form is not loaded.
-		public LabelPoints(double _locationX, double _locationY, double _heigth, double _width): this()
+		public LabelPoints(double _locationX, double _locationY, double _height, double _width): this()
 		{
 			// Same edge midpoints as the LabelControl constructor, but built from stored location
 			// and size, so it works before layout. Height comes before width in the parameter
 			// list; swapping them puts the points on the wrong edges.
 			Top = new Point(_locationX + (_width / 2), _locationY);
-            Bottom = new Point(_locationX + (_width / 2), _locationY + _heigth);
-            Left = new Point(_locationX , _locationY + (_heigth / 2));
-            Right = new Point(_locationX + _width, _locationY + (_heigth / 2));
+            Bottom = new Point(_locationX + (_width / 2), _locationY + _height);
+            Left = new Point(_locationX , _locationY + (_height / 2));
+            Right = new Point(_locationX + _width, _locationY + (_height / 2));
         }
         #endregion
     }
