@@ -30,22 +30,22 @@ namespace landeVel.CustomControls.OptionControls.Reader
 
 				textBox_BitMask.Text = HEXString.FromByte(_optionBytes[1]);
 
-				List<byte> wordList = new List<byte>();
-				wordList.AddRange(_optionBytes);
-				wordList.RemoveRange(0, 2);
+				List<byte> dataList = new List<byte>();
+				dataList.AddRange(_optionBytes);
+				dataList.RemoveRange(0, 2);
 
 				// With only the two header bytes the format radio keeps its start state.
-				if (wordList.Count > 0)
+				if (dataList.Count > 0)
 				{
 					if (_inputTextASCII)
 					{
 						radio_ASCII.IsChecked = true;
-						textBox_Data.Text = ASCII.FromByteArray(wordList.ToArray());
+						textBox_Data.Text = ASCII.FromByteArray(dataList.ToArray());
 					}
 					else
 					{
 						radio_HEX.IsChecked = true;
-						textBox_Data.Text = HEXString.FromByteArray(wordList.ToArray(), " ");
+						textBox_Data.Text = HEXString.FromByteArray(dataList.ToArray(), " ");
 					}
 				}
 			}
@@ -107,17 +107,17 @@ namespace landeVel.CustomControls.OptionControls.Reader
 
 				byteList.Add(HEXString.ToByte(textBox_BitMask.Text));
 
-				byte[] wordBytes = null;
+				byte[] dataBytes = null;
 				if (radio_HEX.IsChecked.Value)
 				{
-					wordBytes = HEXString.ToByteArray(textBox_Data.Text);
+					dataBytes = HEXString.ToByteArray(textBox_Data.Text);
 				}
 				if (radio_ASCII.IsChecked.Value)
 				{
-					wordBytes = ASCII.ToByteArray(textBox_Data.Text);
+					dataBytes = ASCII.ToByteArray(textBox_Data.Text);
 				}
 
-				if (wordBytes != null) byteList.AddRange(wordBytes);
+				if (dataBytes != null) byteList.AddRange(dataBytes);
 			}
 			catch
 			{

@@ -49,7 +49,7 @@ namespace landeVel.CustomControls.OptionControls.Script
 			}
 		}
 
-		private void byteUpDown_WaitTime_ValueChanged(object sender, RoutedPropertyChangedEventArgs<object> e)
+		private void integerUpDown_WaitTime_ValueChanged(object sender, RoutedPropertyChangedEventArgs<object> e)
 		{
 			if (OptionParameterChanged != null)
 			{

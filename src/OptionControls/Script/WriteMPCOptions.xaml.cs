@@ -221,7 +221,7 @@ namespace landeVel.CustomControls.OptionControls.Script
       }
     }
 
-    private void integerUpDown_DatasetType_ValueChanged(object sender, RoutedPropertyChangedEventArgs<object> e)
+    private void byteUpDown_DatasetType_ValueChanged(object sender, RoutedPropertyChangedEventArgs<object> e)
     {
       if (this.OptionParameterChanged != null)
       {
