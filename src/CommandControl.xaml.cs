@@ -86,7 +86,7 @@ namespace landeVel.CustomControls
             // state.
             get { return (Boolean)checkBox_Selected.IsChecked; }
             set
-            { checkBox_Selected.IsChecked = (Boolean)value; }
+            { checkBox_Selected.IsChecked = value; }
         }
         /// <summary>
         /// Retuns or sets the UFI command
@@ -200,8 +200,7 @@ namespace landeVel.CustomControls
                         // The free byte is random and lies in 0..254, because Next's upper bound
                         // is exclusive. Every rebuild therefore changes this byte and the
                         // checksum, even when the options are the same.
-                        Random rnd = new Random();
-                        temp.Insert(0, (Byte)((rnd.Next(0xFF)) & 0xFF));
+                        temp.Insert(0, (Byte)(new Random().Next(0xFF) & 0xFF));
                         temp.Insert(0, 0x02);
                         CommandBytes = Checksum.GetCRC16(temp.ToArray(), true);
                     }

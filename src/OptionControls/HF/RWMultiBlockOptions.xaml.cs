@@ -200,7 +200,7 @@ namespace landeVel.CustomControls.OptionControls.HF
             if (radio_ASCII != null)
                 if (radio_ASCII.IsChecked.HasValue)
                     if (InputFormatChanged != null)
-                        InputFormatChanged(this, (bool)radio_ASCII.IsChecked.Value);
+                        InputFormatChanged(this, radio_ASCII.IsChecked.Value);
         }
 
         /// <summary>

@@ -103,13 +103,13 @@ namespace landeVel.CustomControls.OptionControls.Reader
 			{
 				if (RadioButton_Status.IsChecked.GetValueOrDefault())
 				{
-					list.Add((byte)0x00);
+					list.Add(0x00);
 					// Index equals the byte here because the items are 0x00 and 0x01 in order.
 					list.Add((byte)ComboBox_State.SelectedIndex);
 				}
 				else
 				{
-					list.Add((byte)0x01);
+					list.Add(0x01);
 					switch (ComboBox_Information.SelectedIndex)
 					{
 						case 0:

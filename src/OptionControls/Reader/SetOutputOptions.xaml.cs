@@ -95,7 +95,7 @@ namespace landeVel.CustomControls.OptionControls.Reader
             try
             {
                 // Command Byte 
-                _options.Add(Convert.ToByte(0x00));
+                _options.Add(0x00);
 
                 // Mask Byte
                 byte mask = 0x00;

@@ -122,7 +122,7 @@ namespace landeVel.CustomControls.OptionControls.Script
                         checkBox_StackPointerEnd.IsChecked = true;
                         // The source byte becomes the combo index directly; the first pass
                         // guarantees it is 0 or 1.
-                        comboBox_Source.SelectedIndex = (int)_optionBytes[2];
+                        comboBox_Source.SelectedIndex = _optionBytes[2];
                         // The length byte at index 3 is not read back; the payload length is
                         // whatever follows it.
                         if (_optionBytes[2] == 1)                       // Only if source = Input-Parameter
@@ -163,7 +163,7 @@ namespace landeVel.CustomControls.OptionControls.Script
                         comboBox_Source.SelectedIndex = 1;
                         // For type 2, byte 2 is the pointer instead of the source, and the payload
                         // again starts after the length byte at index 3.
-                        byteUpDown_StackPointer.Value = (byte)_optionBytes[2];
+                        byteUpDown_StackPointer.Value = _optionBytes[2];
                         {
                             List<byte> dataList = new List<byte>();
                             dataList.AddRange(_optionBytes);
@@ -186,7 +186,7 @@ namespace landeVel.CustomControls.OptionControls.Script
 
                     // Remove Data from End To Pointer
                     case 3:
-                        byteUpDown_StackPointer.Value = (byte)_optionBytes[2];
+                        byteUpDown_StackPointer.Value = _optionBytes[2];
                         comboBox_RemoveLengthSource.SelectedIndex = 0;
                         // Index 3 holds the length; the first pass guarantees four bytes for type
                         // 3.
@@ -195,25 +195,25 @@ namespace landeVel.CustomControls.OptionControls.Script
 
                     // Remove Data from End To Pointer
                     case 4:
-                        byteUpDown_StackPointer.Value = (byte)_optionBytes[2];
+                        byteUpDown_StackPointer.Value = _optionBytes[2];
                         comboBox_RemoveLengthSource.SelectedIndex = 1;
                         break;
                     
                     // Remove Data from Pointer To End
                     case 5:
-                        byteUpDown_StackPointer.Value = (byte)_optionBytes[2];
+                        byteUpDown_StackPointer.Value = _optionBytes[2];
                         comboBox_RemoveLengthSource.SelectedIndex = 2;
                         break;
 
                     // Push Sysvar 'Analog to Digital Pin'
                     case 6:
-                        byteUpDown_StackPointer.Value = (byte)_optionBytes[2];
+                        byteUpDown_StackPointer.Value = _optionBytes[2];
                         comboBox_Source.SelectedIndex = 2;
                         break;
 
                     // Push Sysvar 'Analog to Immediate'
                     case 7:
-                        byteUpDown_StackPointer.Value = (byte)_optionBytes[2];
+                        byteUpDown_StackPointer.Value = _optionBytes[2];
                         comboBox_Source.SelectedIndex = 3;
                         break;
                 }

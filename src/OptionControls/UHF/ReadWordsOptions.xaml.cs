@@ -32,8 +32,7 @@ namespace landeVel.CustomControls.OptionControls.UHF
                 byteUpDown_PageNumber.Value = _optionBytes[1];
 
                 // Rebuilds the 24-bit address, e.g. 00 01 2C gives 300.
-                Int32 TempAddress = (_optionBytes[2] << 16) + (_optionBytes[3] << 8) + (_optionBytes[4]);
-                integerUpDown_Address.Value = TempAddress;
+                integerUpDown_Address.Value = (_optionBytes[2] << 16) + (_optionBytes[3] << 8) + (_optionBytes[4]);
 
                 byteUpDown_NumOfWords.Value = _optionBytes[5];
 

@@ -37,8 +37,7 @@ namespace landeVel.CustomControls.OptionControls.UHF
             {
                 byteUpDown_PageNumber.Value = _optionBytes[1];
 
-                Int32 TempAddress = (_optionBytes[2] << 16) + (_optionBytes[3] << 8) + (_optionBytes[4]);
-                integerUpDown_Address.Value = TempAddress;
+                integerUpDown_Address.Value = (_optionBytes[2] << 16) + (_optionBytes[3] << 8) + (_optionBytes[4]);
 
                 List<byte> EPCtag = new List<byte>();
                 EPCtag.AddRange(_optionBytes);
