@@ -122,8 +122,7 @@ namespace landeVel.CustomControls.OptionControls.Reader
                         {
                             radioButton_IntData_HEX.IsChecked = true;
                         }
-                        // Bit 0x10 of the options byte selects the small font;
-                        // clear means big.
+                        // Bit 0x10 of the options byte selects the small font; clear means big.
                         if ((optionBytes[1] & 0x10) != 0)
                         {
                             radioButton_IntData_Small.IsChecked = true;
